@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the host as the program does, with PlayerPrefs in a fresh file.</summary>
+public class Jogo
+{
+    public readonly Host host;
+    public readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+    public string saida = "";
+
+    public Jogo() { host = new Host(prefs); }
+
+    public string Fazer(params string[] comandos)
+    {
+        string texto = "";
+        foreach (string c in comandos) texto += host.Executar(c);
+        saida += texto;
+        return texto;
+    }
+
+    /// <summary>A new game with the tutorial walked through.</summary>
+    public static Jogo Novo()
+    {
+        Jogo jogo = new Jogo();
+        jogo.Fazer("click NovoJogo", "wait 1", "click Próxima", "click Próxima", "click Próxima", "click Começar");
+        return jogo;
+    }
+
+    public void Reiniciar() { Fazer("quit"); }
+}

@@ -209,9 +209,11 @@ namespace Example
             Registrar(propriedade, caminho, antes, depois, go);
         }
 
+        static string Id(GameObject go) { return "@" + System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(go); }
+
         void Registrar(string propriedade, string caminho, object antes, object depois, object objeto)
         {
-            string chave = propriedade + ":" + caminho;
+            string chave = propriedade + ":" + caminho + (objeto is GameObject g ? Id(g) : "");
             int i = eventos.FindIndex(e => e.Length > 2 && e[2] == chave);
             if (i >= 0) eventos.RemoveAt(i);
             else inicial[chave] = antes;
@@ -259,7 +261,7 @@ namespace Example
                             sb.AppendLine((e[3] == "0" ? "esconde (escala 0) os prédios de " : "mostra (escala 1) os prédios de ") + e[1]);
                         break;
                     case "text":
-                        if (!e[1].EndsWith("/Text") && !e[1].EndsWith("/Label") && textosDitos.Add(e[1])) sb.AppendLine("texto " + e[1] + ": " + Uma(e[3]));
+                        if (!e[1].EndsWith("/Text") && !e[1].EndsWith("/Label") && textosDitos.Add(e[2].Substring(5))) sb.AppendLine("texto " + e[1] + ": " + Uma(e[3]));
                         break;
                     case "sprite":
                         if (!e[1].StartsWith("ControleArvore/")) sb.AppendLine("sprite " + e[1] + ": " + e[3]); break;
@@ -293,7 +295,7 @@ namespace Example
                 string nome = go.name + (rotulo != null && rotulo.text != go.name ? " (" + rotulo.text + ")" : "");
                 if (sel is Toggle tg) botoes.Add(nome + (tg.isOn ? " [x]" : " [ ]"));
                 else if (sel is Button) botoes.Add(nome);
-                else if (t != null && t.text.Length > 0 && go.transform.parent?.GetComponent<Selectable>() == null && textosDitos.Add(caminho))
+                else if (t != null && !string.IsNullOrEmpty(t.text) && go.transform.parent?.GetComponent<Selectable>() == null && textosDitos.Add(caminho + Id(go)))
                     sb.AppendLine("  " + caminho + ": " + Uma(t.text));
             }
             if (botoes.Count > 0) sb.AppendLine("  botões: " + string.Join(", ", botoes));

@@ -10,10 +10,16 @@ using Xunit;
 public class Jogo
 {
     public readonly Host host;
-    public readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+    public readonly string prefs;
     public string saida = "";
 
-    public Jogo() { host = new Host(prefs); }
+    /// <summary>A new start of the program; salvar first writes the PlayerPrefs in memory.</summary>
+    public Jogo(string prefs = null, bool salvar = false)
+    {
+        if (salvar) PlayerPrefs.Save();
+        this.prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+        host = new Host(this.prefs);
+    }
 
     public string Fazer(params string[] comandos)
     {

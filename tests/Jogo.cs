@@ -33,7 +33,7 @@ public class Jogo
     public static Jogo Novo()
     {
         Jogo jogo = new Jogo();
-        jogo.Fazer("click NovoJogo", "wait 1", "click Próxima", "click Próxima", "click Próxima", "click Começar");
+        jogo.Fazer("click NovoJogo", "wait 1", "click Próxima", "click Próxima", "click Próxima", "click Começar", "wait 0.5");
         return jogo;
     }
 

@@ -87,9 +87,10 @@ namespace Example
 
         // ---- input ----
 
+        /// <summary>Panels built later lie on top, so the last match in scene order is clicked.</summary>
         void Clicar(string nome)
         {
-            foreach (GameObject go in Objetos())
+            foreach (GameObject go in Objetos().Reverse())
             {
                 Selectable sel = go.GetComponent<Selectable>();
                 if (!(sel is Button || sel is Toggle) || !sel.interactable || !Visivel(go)) continue;

@@ -5,7 +5,12 @@ public class TestesFocos
 {
     static readonly string[] sintomas = { "Dores abdominais fortes e contínuas.", "Vômitos persistentes.", "Febre alta com início súbito (39° a 40°C)." };
 
-    static Terreno Lote(int x, int y) { return Mapa.Instance().mapaCasas[x, y].GetComponent<Terreno>(); }
+    /// <summary>The first house (not the hospital) from the given row on.</summary>
+    static Terreno Lote(int x, int y)
+    {
+        for (; ; y = (y + 1) % Mapa.Instance().mapaCasas.GetLength(1))
+            if (Mapa.Instance().mapaCasas[x, y].GetComponent<Casa>() != null) return Mapa.Instance().mapaCasas[x, y].GetComponent<Terreno>();
+    }
 
     static void Dinheiro(int total) { ControleDinheiro.Instance().aumentaDinheiro(total - ControleDinheiro.Instance().getTotalDinheiro()); }
 
@@ -125,7 +130,7 @@ public class TestesFocos
         jogo.Fazer("click Fechar", "tap " + baldio.name, "click ConstruirHospital");
         Dinheiro(750);
         jogo.Fazer("click Comprar", "wait 0.1");
-        Assert.NotNull(Mapa.Instance().mapaCasas[6, 4].GetComponent<Hospital>());
+        Assert.NotNull(Mapa.Instance().mapaCasas[6, (int)baldio.posicaoMatriz.y].GetComponent<Hospital>());
         Assert.Equal(4, ControleAmbulancia.Instance().slider.maxValue);
         Assert.Equal(0, ControleDinheiro.Instance().getTotalDinheiro());
         Assert.Single(PlayerPrefsX.GetVector2Array(ControleHospital.PLAYER_PREF_POSICAO_HOSPITAIS));

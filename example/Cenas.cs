@@ -435,11 +435,10 @@ namespace Example
             GameObject baixo = Novo("ArvoresBaixo", floresta);
             for (int i = 0; i < 3; i++)
             {
-                foreach (GameObject grupo in new[] { arvores.arvoresCima, baixo })
-                {
-                    Arvore arvore = Desenho("Arvore" + i, grupo, "arvore", i * 3 - 3, 0).gameObject.AddComponent<Arvore>();
-                    arvore.lista = new List<Sprite> { S("arvore1"), S("arvore2") };
-                }
+                Arvore arvore = Desenho("Arvore" + i, arvores.arvoresCima, "arvore", i * 3 - 3, 0).gameObject.AddComponent<Arvore>();
+                arvore.lista = new List<Sprite> { S("arvore1"), S("arvore2") };
+                RandomSprite outra = Desenho("Arvore" + i, baixo, "arvore", i * 3 - 3, 0).gameObject.AddComponent<RandomSprite>();
+                outra.arvoreSprite = arvore.lista;
             }
 
             Controle<ControleRecordes>();

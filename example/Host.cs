@@ -87,20 +87,22 @@ namespace Example
 
         // ---- input ----
 
-        /// <summary>Panels built later lie on top, so the last match in scene order is clicked.</summary>
+        /// <summary>A label that reads NAME first, then a path that ends with it; panels built later
+        /// lie on top, so the last match in scene order is clicked.</summary>
         void Clicar(string nome)
         {
-            foreach (GameObject go in Objetos().Reverse())
-            {
-                Selectable sel = go.GetComponent<Selectable>();
-                if (!(sel is Button || sel is Toggle) || !sel.interactable || !Visivel(go)) continue;
-                Text rotulo = go.GetComponentInChildren<Text>();
-                if (!Caminho(go).EndsWith(nome) && (rotulo == null || rotulo.text != nome)) continue;
-                if (sel is Button b) b.onClick.Invoke();
-                else ((Toggle)sel).isOn = !((Toggle)sel).isOn;
-                Quadro();
-                return;
-            }
+            for (int passo = 0; passo < 2; passo++)
+                foreach (GameObject go in Objetos().Reverse())
+                {
+                    Selectable sel = go.GetComponent<Selectable>();
+                    if (!(sel is Button || sel is Toggle) || !sel.interactable || !Visivel(go)) continue;
+                    Text rotulo = go.GetComponentInChildren<Text>();
+                    if (passo == 0 ? rotulo == null || rotulo.text != nome : !Caminho(go).EndsWith(nome)) continue;
+                    if (sel is Button b) b.onClick.Invoke();
+                    else ((Toggle)sel).isOn = !((Toggle)sel).isOn;
+                    Quadro();
+                    return;
+                }
             eventos.Add(new[] { "log", "nada para clicar: " + nome });
         }
 

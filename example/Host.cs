@@ -16,8 +16,10 @@ namespace Example
         readonly List<string[]> eventos = new List<string[]>();
         readonly Dictionary<string, object> inicial = new Dictionary<string, object>();
         readonly HashSet<GameObject> vistos = new HashSet<GameObject>();
+        readonly Dictionary<string, GameObject> objetosDosEventos = new Dictionary<string, GameObject>();
         Vector3 cameraAntes;
         float tamanhoAntes;
+        bool encerrado;
 
         /// <summary>Starts a fresh game loop with PlayerPrefs kept in the given file, at the Menu.</summary>
         public Host(string arquivoPrefs)
@@ -32,7 +34,7 @@ namespace Example
             Engine.Step();
         }
 
-        public bool Encerrado { get { return Engine.quitRequested; } }
+        public bool Encerrado { get { return encerrado; } }
 
         /// <summary>Runs one command line and returns what changed on screen.</summary>
         public string Executar(string linha)
@@ -40,7 +42,22 @@ namespace Example
             string[] p = linha.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             if (p.Length == 0) return "";
             string resto = p.Length > 1 ? p[1] : "";
-            switch (p[0])
+            try { Comando(p[0], resto); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            {
+                eventos.Add(new[] { "log", "comando inválido: " + linha });
+            }
+            if (Engine.quitRequested && !encerrado)
+            {
+                encerrado = true;
+                Engine.Quit();
+            }
+            return Imprimir();
+        }
+
+        void Comando(string comando, string resto)
+        {
+            switch (comando)
             {
                 case "click": Clicar(resto); break;
                 case "tap": Tocar(resto); break;
@@ -68,11 +85,9 @@ namespace Example
                     Quadro();
                     break;
                 case "wait": Engine.Run(Numeros(resto)[0]); break;
-                case "quit": Engine.Quit(); break;
-                default: eventos.Add(new[] { "log", "comando desconhecido: " + p[0] }); break;
+                case "quit": Application.Quit(); break;
+                default: eventos.Add(new[] { "log", "comando desconhecido: " + comando }); break;
             }
-            if (Engine.quitRequested) Engine.Quit();
-            return Imprimir();
         }
 
         static float[] Numeros(string texto)
@@ -108,6 +123,7 @@ namespace Example
 
         void Tocar(string alvo)
         {
+            if (alvo.Length == 0) throw new FormatException();
             float[] n = null;
             try { n = Numeros(alvo); } catch (FormatException) { }
             Vector2 ponto;
@@ -224,8 +240,6 @@ namespace Example
             if (objeto is GameObject go) objetosDosEventos[chave] = go;
         }
 
-        readonly Dictionary<string, GameObject> objetosDosEventos = new Dictionary<string, GameObject>();
-
         void VistosDaCena()
         {
             vistos.Clear();
@@ -240,7 +254,7 @@ namespace Example
             HashSet<string> textosDitos = new HashSet<string>();
             foreach (string[] e in eventos)
             {
-                if (e.Length > 2 && Convert.ToString(inicial[e[2]], CultureInfo.InvariantCulture) == e[3] && e[0] != "escala") continue;
+                if (e.Length > 2 && Convert.ToString(inicial[e[2]], CultureInfo.InvariantCulture) == e[3]) continue;
                 switch (e[0])
                 {
                     case "log": sb.AppendLine("log: " + e[1]); break;
@@ -259,10 +273,7 @@ namespace Example
                         else sb.AppendLine("esconde " + e[1]);
                         break;
                     case "scale": sb.AppendLine((e[3] == "0" ? "esconde (escala 0) " : "mostra (escala 1) ") + e[1]); break;
-                    case "escala":
-                        if (Convert.ToString(inicial[e[2]]) != e[3])
-                            sb.AppendLine((e[3] == "0" ? "esconde (escala 0) os prédios de " : "mostra (escala 1) os prédios de ") + e[1]);
-                        break;
+                    case "escala": sb.AppendLine((e[3] == "0" ? "esconde (escala 0) os prédios de " : "mostra (escala 1) os prédios de ") + e[1]); break;
                     case "text":
                         if (!e[1].EndsWith("/Text") && !e[1].EndsWith("/Label") && textosDitos.Add(e[2].Substring(5))) sb.AppendLine("texto " + e[1] + ": " + Uma(e[3]));
                         break;

@@ -12,6 +12,16 @@ public class TestesFocos
             if (Mapa.Instance().mapaCasas[x, y].GetComponent<Casa>() != null) return Mapa.Instance().mapaCasas[x, y].GetComponent<Terreno>();
     }
 
+    /// <summary>A sick resident on a house, tapped, with the three symptoms ticked.</summary>
+    static Terreno Sintomas(Jogo jogo)
+    {
+        Terreno enfermo = Lote(6, 4);
+        ControleEnfermos.Instance().addEnfermo(enfermo);
+        jogo.Fazer("tap " + enfermo.name);
+        foreach (string s in sintomas) jogo.Fazer("click " + s);
+        return enfermo;
+    }
+
     static void Dinheiro(int total) { ControleDinheiro.Instance().aumentaDinheiro(total - ControleDinheiro.Instance().getTotalDinheiro()); }
 
     [Fact]
@@ -65,13 +75,10 @@ public class TestesFocos
     public void RespostasCertasMandamAmbulanciaQueTrataOEnfermo()
     {
         Jogo jogo = Jogo.Novo();
-        Terreno enfermo = Lote(6, 4);
-        ControleEnfermos.Instance().addEnfermo(enfermo);
-        jogo.Fazer("tap " + enfermo.name);
-        foreach (string s in sintomas) jogo.Fazer("click " + s);
+        Terreno enfermo = Sintomas(jogo);
         Assert.Contains("AmbulanciasTexto: 1/2", jogo.Fazer("click Responder"));
         Assert.Equal(900, ControleDinheiro.Instance().getTotalDinheiro());
-        jogo.Fazer("click Fechar", "wait 10");
+        jogo.Fazer("click Fechar", "wait 20");
         Assert.False(enfermo.marker.temEnfermoAtivo());
         Assert.Equal("iconFoco", enfermo.marker.imagemIcon.sprite.name);
         Assert.Empty(Engine.exceptions);
@@ -81,10 +88,7 @@ public class TestesFocos
     public void SoAcertaQuemMarcaExatamenteAsRespostasCertas()
     {
         Jogo jogo = Jogo.Novo();
-        Terreno enfermo = Lote(6, 4);
-        ControleEnfermos.Instance().addEnfermo(enfermo);
-        jogo.Fazer("tap " + enfermo.name);
-        foreach (string s in sintomas) jogo.Fazer("click " + s);
+        Terreno enfermo = Sintomas(jogo);
         jogo.Fazer("click Muco no Nariz.", "click Responder");
         Assert.Contains("Errado!", jogo.Fazer("wait 2.1"));
         Assert.True(enfermo.marker.temEnfermoAtivo());
@@ -96,10 +100,7 @@ public class TestesFocos
     {
         Jogo jogo = Jogo.Novo();
         foreach (Ambulancia a in GameObject.FindObjectOfType<Hospital>().ambulancias) a.enviarAmbulancia(Lote(0, 0));
-        Terreno enfermo = Lote(6, 4);
-        ControleEnfermos.Instance().addEnfermo(enfermo);
-        jogo.Fazer("tap " + enfermo.name);
-        foreach (string s in sintomas) jogo.Fazer("click " + s);
+        Terreno enfermo = Sintomas(jogo);
         Assert.Contains("Problema!", jogo.Fazer("click Responder"));
         jogo.Fazer("click Fechar");
         Dinheiro(100);

@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Animator> animators = new List<Animator>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<MonoBehaviour, KeyValuePair<string, double>>> invokes = new List<KeyValuePair<MonoBehaviour, KeyValuePair<string, double>>>();
+        static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -285,7 +285,7 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour mb, string name, float t)
         {
-            invokes.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, double>>(mb, new KeyValuePair<string, double>(name, now + t)));
+            invokes.Add(new Invocation { owner = mb, method = name, due = now + t });
         }
 
         static bool Runs(MonoBehaviour mb)
@@ -306,11 +306,11 @@ namespace UnityEngine
             now += Time.deltaTime;
             Time.time = (float)now;
 
-            foreach (var inv in invokes.ToArray())
+            foreach (Invocation inv in invokes.ToArray())
             {
-                if (inv.Value.Value > now) continue;
+                if (inv.due > now) continue;
                 invokes.Remove(inv);
-                if (inv.Key) Call(inv.Key, inv.Value.Key);
+                if (inv.owner) Call(inv.owner, inv.method);
             }
 
             bool any = true;
@@ -386,7 +386,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in SceneObjects()) MarkDestroyed(go);
             coroutines.Clear();
-            invokes.RemoveAll(i => !i.Key);
+            invokes.RemoveAll(i => !i.owner);
             destroys.RemoveAll(d => !d.Key);
             objects.RemoveAll(o => o.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
@@ -430,6 +430,13 @@ namespace UnityEngine
             Changed = null; Logged = null; SceneLoaded = null;
             Input.Clear();
         }
+    }
+
+    class Invocation
+    {
+        internal MonoBehaviour owner;
+        internal string method;
+        internal double due;
     }
 
     public class YieldInstruction { }

@@ -252,15 +252,19 @@ namespace Example
         {
             StringBuilder sb = new StringBuilder();
             HashSet<string> textosDitos = new HashSet<string>();
+            bool depoisDaCena = false;
             foreach (string[] e in eventos)
             {
                 if (e.Length > 2 && Convert.ToString(inicial[e[2]], CultureInfo.InvariantCulture) == e[3]) continue;
+                // The scene's listing already shows the final state of all but the map.
+                if (e.Length > 2 && depoisDaCena && !e[1].StartsWith(Mapa)) continue;
                 switch (e[0])
                 {
                     case "log": sb.AppendLine("log: " + e[1]); break;
                     case "som": sb.AppendLine("som: " + e[1]); break;
                     case "cena":
                         sb.AppendLine("== cena " + e[1] + " ==");
+                        depoisDaCena = true;
                         Conteudo(sb, null, textosDitos);
                         break;
                     case "active":

@@ -281,6 +281,7 @@ namespace Example
                     case "text":
                         if (!e[1].EndsWith("/Text") && !e[1].EndsWith("/Label") && textosDitos.Add(e[2].Substring(5))) sb.AppendLine("texto " + e[1] + ": " + Uma(e[3]));
                         break;
+                    case "isOn": sb.AppendLine((e[3] == "True" ? "marca " : "desmarca ") + e[1]); break;
                     case "sprite":
                         if (!e[1].StartsWith("ControleArvore/")) sb.AppendLine("sprite " + e[1] + ": " + e[3]); break;
                 }

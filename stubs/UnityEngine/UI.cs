@@ -145,6 +145,7 @@ namespace UnityEngine.UI
             {
                 if (on == value) return;
                 on = value;
+                Engine.Notify(this, "isOn", !value, value);
                 onValueChanged.Invoke(value);
             }
         }

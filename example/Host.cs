@@ -253,6 +253,7 @@ namespace Example
             StringBuilder sb = new StringBuilder();
             HashSet<string> textosDitos = new HashSet<string>();
             bool depoisDaCena = false;
+            List<GameObject> mostrados = new List<GameObject>();
             foreach (string[] e in eventos)
             {
                 if (e.Length > 2 && Convert.ToString(inicial[e[2]], CultureInfo.InvariantCulture) == e[3]) continue;
@@ -270,9 +271,12 @@ namespace Example
                     case "active":
                         if (e[3] == "True")
                         {
-                            sb.AppendLine("mostra " + e[1]);
                             GameObject go;
-                            if (objetosDosEventos.TryGetValue(e[2], out go) && go) Conteudo(sb, go, textosDitos);
+                            objetosDosEventos.TryGetValue(e[2], out go);
+                            // A panel's listing already shows the children that appear with it.
+                            if (go && mostrados.Exists(pai => go.transform.IsChildOf(pai.transform))) break;
+                            sb.AppendLine("mostra " + e[1]);
+                            if (go) { Conteudo(sb, go, textosDitos); mostrados.Add(go); }
                         }
                         else sb.AppendLine("esconde " + e[1]);
                         break;

@@ -82,7 +82,10 @@ public class TestesCampanhas
         PlayerPrefs.SetInt(ControleTutorial.PLAYER_PREFS_TUTORIAL, 1);
         PlayerPrefsX.SetVector3Array(ControleMosquito.PLAYER_PREF_POSICAO_MOSQUITO, new[] { new Vector3(6, 6, 0), new Vector3(14, 14, 0) });
         jogo = new Jogo(jogo.prefs, salvar: true);
-        jogo.Fazer("click ContinuarJogo", "wait 1", "click Inseticida", "click Comprar");
+        jogo.Fazer("click ContinuarJogo", "wait 1");
+        // No new sites, which could turn into mosquitoes on the lots the truck cleaned.
+        ControleFocos.Instance().StopAllCoroutines();
+        jogo.Fazer("click Inseticida", "click Comprar");
         Responder(jogo);
         jogo.Fazer("click Fechar", "click EnviarInseticida");
         Assert.Equal(ControleDinheiro.granaInicial - 750 + 41, ControleDinheiro.Instance().getTotalDinheiro());

@@ -30,7 +30,7 @@ public class TestesFocos
         Jogo jogo = Jogo.Novo();
         string saida = jogo.Fazer("wait 2.1");
         Terreno foco = ControleFocos.Instance().terrenosComFoco[0];
-        Assert.Contains("mostra " + foco.marker.transform.Path(), saida);
+        Assert.Contains("mostra " + foco.marker.transform.parent.Path(), saida);
         Assert.Contains("HUD/FocosTexto: 3%", saida);
         jogo.Fazer("wait 20");
         Assert.True(foco.marker.temMosquitoAtivo());

@@ -289,6 +289,12 @@ namespace UnityEngine
             parentRef.children.Add(this);
         }
 
+        public bool IsChildOf(Transform ancestor)
+        {
+            for (Transform t = this; t != null; t = t.parentRef) if (t == ancestor) return true;
+            return false;
+        }
+
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) { position = position + translation; }
         public Vector3 TransformDirection(Vector3 direction) { return direction; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }

@@ -20,6 +20,7 @@ namespace Example
         Vector3 cameraAntes;
         float tamanhoAntes;
         bool encerrado;
+        bool cenaNova;
 
         /// <summary>Starts a fresh game loop with PlayerPrefs kept in the given file, at the Menu.</summary>
         public Host(string arquivoPrefs)
@@ -28,10 +29,10 @@ namespace Example
             PlayerPrefs.Load(arquivoPrefs);
             Engine.Changed += Mudou;
             Engine.Logged += linha => eventos.Add(new[] { "log", linha });
-            Engine.SceneLoaded += cena => { eventos.Add(new[] { "cena", cena }); VistosDaCena(); };
+            Engine.SceneLoaded += cena => { eventos.Add(new[] { "cena", cena }); VistosDaCena(); cenaNova = true; };
             Cenas.Registrar();
             Engine.LoadScene("Menu");
-            Engine.Step();
+            Quadro();
         }
 
         public bool Encerrado { get { return encerrado; } }
@@ -47,6 +48,8 @@ namespace Example
             {
                 eventos.Add(new[] { "log", "comando inválido: " + linha });
             }
+            // A new scene shows after its first frame, as in Unity.
+            if (cenaNova) Quadro();
             if (Engine.quitRequested && !encerrado)
             {
                 encerrado = true;
@@ -97,6 +100,7 @@ namespace Example
 
         void Quadro()
         {
+            cenaNova = false;
             if (!Engine.quitRequested) Engine.Step();
         }
 
@@ -315,7 +319,7 @@ namespace Example
                 Text t = go.GetComponent<Text>();
                 Selectable sel = go.GetComponent<Selectable>();
                 Text rotulo = sel == null ? null : go.GetComponentInChildren<Text>();
-                string nome = go.name + (rotulo != null && rotulo.text != go.name ? " (" + rotulo.text + ")" : "");
+                string nome = go.name + (rotulo != null && !string.IsNullOrEmpty(rotulo.text) && rotulo.text != go.name ? " (" + rotulo.text + ")" : "");
                 if (sel is Toggle tg) botoes.Add(nome + (tg.isOn ? " [x]" : " [ ]"));
                 else if (sel is Button) botoes.Add(nome);
                 else if (t != null && !string.IsNullOrEmpty(t.text) && go.transform.parent?.GetComponent<Selectable>() == null && textosDitos.Add(caminho + Id(go)))

@@ -16,6 +16,7 @@ namespace Example
         readonly List<string[]> eventos = new List<string[]>();
         readonly Dictionary<string, object> inicial = new Dictionary<string, object>();
         readonly HashSet<GameObject> vistos = new HashSet<GameObject>();
+        readonly HashSet<GameObject> novos = new HashSet<GameObject>();
         readonly Dictionary<string, GameObject> objetosDosEventos = new Dictionary<string, GameObject>();
         Vector3 cameraAntes;
         float tamanhoAntes;
@@ -217,6 +218,8 @@ namespace Example
             GameObject go = o is Component c ? c.gameObject : (GameObject)o;
             string caminho = Caminho(go);
             if (propriedade == "sound") { eventos.Add(new[] { "som", Convert.ToString(depois) }); return; }
+            if (propriedade == "created") novos.Add(go);
+            if (propriedade == "destroyed" && !novos.Remove(go)) return;
             if (propriedade == "active")
             {
                 Transform pai = go.transform.parent;
@@ -256,6 +259,7 @@ namespace Example
         {
             StringBuilder sb = new StringBuilder();
             HashSet<string> textosDitos = new HashSet<string>();
+            ultimoLog = null;
             bool depoisDaCena = false;
             List<GameObject> mostrados = new List<GameObject>();
             foreach (string[] e in eventos)
@@ -263,9 +267,27 @@ namespace Example
                 if (e.Length > 2 && Convert.ToString(inicial[e[2]], CultureInfo.InvariantCulture) == e[3]) continue;
                 // The scene's listing already shows the final state of all but the map.
                 if (e.Length > 2 && depoisDaCena && !e[1].StartsWith(Mapa)) continue;
+                if (e[0] != "log")
+                {
+                    Repeticoes(sb);
+                    ultimoLog = null;
+                }
                 switch (e[0])
                 {
-                    case "log": sb.AppendLine("log: " + e[1]); break;
+                    case "log":
+                        if (e[1] == ultimoLog) repetidos++;
+                        else
+                        {
+                            Repeticoes(sb);
+                            sb.AppendLine("log: " + e[1]);
+                        }
+                        ultimoLog = e[1];
+                        continue;
+                    case "created":
+                        GameObject criado;
+                        if (objetosDosEventos.TryGetValue(e[2], out criado) && criado) sb.AppendLine("novo " + Caminho(criado));
+                        break;
+                    case "destroyed": sb.AppendLine("remove " + e[1]); break;
                     case "som": sb.AppendLine("som: " + e[1]); break;
                     case "cena":
                         sb.AppendLine("== cena " + e[1] + " ==");
@@ -294,6 +316,7 @@ namespace Example
                         if (!e[1].StartsWith("ControleArvore/")) sb.AppendLine("sprite " + e[1] + ": " + e[3]); break;
                 }
             }
+            Repeticoes(sb);
             eventos.Clear();
             inicial.Clear();
             objetosDosEventos.Clear();
@@ -305,6 +328,16 @@ namespace Example
                 sb.AppendLine("câmera " + cameraAntes + " tamanho " + tamanhoAntes.ToString("0.##", CultureInfo.InvariantCulture));
             }
             return sb.ToString();
+        }
+
+        string ultimoLog;
+        int repetidos;
+
+        /// <summary>A log line said again and again is printed once, with its count.</summary>
+        void Repeticoes(StringBuilder sb)
+        {
+            if (repetidos > 0) sb.AppendLine("  (" + repetidos + " vezes mais)");
+            repetidos = 0;
         }
 
         /// <summary>The texts and buttons showing under an object (or the whole scene, less the map).</summary>

@@ -138,6 +138,7 @@ namespace UnityEngine
             root.transform.position = position;
             foreach (Component c in copies) Track(c);
             Awaken(root);
+            Notify(root, "created", false, true);
             return root;
         }
 
@@ -222,6 +223,7 @@ namespace UnityEngine
             if (o.destroyed) return;
             if (o is GameObject go)
             {
+                Notify(go, "destroyed", false, true);
                 if (go.transform.parentRef != null) go.transform.parentRef.children.Remove(go.transform);
                 MarkDestroyed(go);
             }

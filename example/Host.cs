@@ -85,7 +85,11 @@ namespace Example
                     int espaco = resto.LastIndexOf(' ');
                     Slider s = Achar<Slider>(resto.Substring(0, espaco));
                     if (s == null) eventos.Add(new[] { "log", "não achei o slider " + resto });
-                    else s.value = float.Parse(resto.Substring(espaco + 1), CultureInfo.InvariantCulture);
+                    else
+                    {
+                        s.value = float.Parse(resto.Substring(espaco + 1), CultureInfo.InvariantCulture);
+                        eventos.Add(new[] { "valor", Caminho(s.gameObject) + " = " + s.value.ToString(CultureInfo.InvariantCulture) });
+                    }
                     Quadro();
                     break;
                 case "wait": Engine.Run(Numeros(resto)[0]); break;
@@ -289,6 +293,7 @@ namespace Example
                         break;
                     case "destroyed": sb.AppendLine("remove " + e[1]); break;
                     case "som": sb.AppendLine("som: " + e[1]); break;
+                    case "valor": sb.AppendLine("valor " + e[1]); break;
                     case "cena":
                         sb.AppendLine("== cena " + e[1] + " ==");
                         depoisDaCena = true;
@@ -355,6 +360,7 @@ namespace Example
                 string nome = go.name + (rotulo != null && !string.IsNullOrEmpty(rotulo.text) && rotulo.text != go.name ? " (" + rotulo.text + ")" : "");
                 if (sel is Toggle tg) botoes.Add(nome + (tg.isOn ? " [x]" : " [ ]"));
                 else if (sel is Button) botoes.Add(nome);
+                else if (sel is Slider sl) botoes.Add(nome + " = " + sl.value.ToString("0.##", CultureInfo.InvariantCulture));
                 else if (t != null && !string.IsNullOrEmpty(t.text) && go.transform.parent?.GetComponent<Selectable>() == null && textosDitos.Add(caminho + Id(go)))
                     sb.AppendLine("  " + caminho + ": " + Uma(t.text));
             }

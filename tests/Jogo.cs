@@ -38,4 +38,12 @@ public class Jogo
     }
 
     public void Reiniciar() { Fazer("quit"); }
+
+    /// <summary>A start of the program with a saved game that escrever puts in PlayerPrefs.</summary>
+    public static Jogo Salvo(Action escrever)
+    {
+        Jogo jogo = new Jogo();
+        escrever();
+        return new Jogo(jogo.prefs, salvar: true);
+    }
 }

@@ -76,12 +76,13 @@ public class TestesCampanhas
     [Fact]
     public void CaminhaoLimpaOsMosquitosAoAlcanceEDeixaOsOutros()
     {
-        Jogo jogo = new Jogo();
-        PlayerPrefs.SetInt(Mapa.QTDE_QUADRAS, 8);
-        PlayerPrefs.SetInt(Mapa.MAPA_SEED, 4242);
-        PlayerPrefs.SetInt(ControleTutorial.PLAYER_PREFS_TUTORIAL, 1);
-        PlayerPrefsX.SetVector3Array(ControleMosquito.PLAYER_PREF_POSICAO_MOSQUITO, new[] { new Vector3(6, 6, 0), new Vector3(14, 14, 0) });
-        jogo = new Jogo(jogo.prefs, salvar: true);
+        Jogo jogo = Jogo.Salvo(() =>
+        {
+            PlayerPrefs.SetInt(Mapa.QTDE_QUADRAS, 8);
+            PlayerPrefs.SetInt(Mapa.MAPA_SEED, 4242);
+            PlayerPrefs.SetInt(ControleTutorial.PLAYER_PREFS_TUTORIAL, 1);
+            PlayerPrefsX.SetVector3Array(ControleMosquito.PLAYER_PREF_POSICAO_MOSQUITO, new[] { new Vector3(6, 6, 0), new Vector3(14, 14, 0) });
+        });
         jogo.Fazer("click ContinuarJogo", "wait 1");
         // No new sites, which could turn into mosquitoes on the lots the truck cleaned.
         ControleFocos.Instance().StopAllCoroutines();

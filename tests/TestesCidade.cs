@@ -36,10 +36,11 @@ public class TestesMapa
     [Fact]
     public void CidadeDe8Por8TemTodosOsLotesUmHospitalNoInicioEJardinsLigados()
     {
-        Jogo jogo = new Jogo();
-        PlayerPrefs.SetInt(Mapa.QTDE_QUADRAS, 8);
-        PlayerPrefs.SetInt(Mapa.MAPA_SEED, 12345);
-        jogo = new Jogo(jogo.prefs, salvar: true);
+        Jogo jogo = Jogo.Salvo(() =>
+        {
+            PlayerPrefs.SetInt(Mapa.QTDE_QUADRAS, 8);
+            PlayerPrefs.SetInt(Mapa.MAPA_SEED, 12345);
+        });
         jogo.Fazer("click ContinuarJogo", "wait 1");
         Mapa mapa = Mapa.Instance();
         Assert.Equal(16, mapa.mapaCasas.GetLength(1));
@@ -65,16 +66,17 @@ public class TestesRestauracao
     [Fact]
     public void JogoSalvoVoltaCadaCoisaAoSeuLote()
     {
-        Jogo jogo = new Jogo();
-        PlayerPrefs.SetInt(Mapa.MAPA_SEED, 777);
-        PlayerPrefs.SetInt(ControleTutorial.PLAYER_PREFS_TUTORIAL, 1);
-        PlayerPrefsX.SetVector2Array(ControleHospital.PLAYER_PREF_POSICAO_HOSPITAIS, new[] { new Vector2(6, 6) });
-        PlayerPrefsX.SetVector2Array(ControleBaldio.PLAYER_PREF_TERRENOS_BALDIOS, new[] { new Vector2(0, 2) });
-        PlayerPrefsX.SetVector3Array(ControleFocos.PLAYER_PREF_POSICAO_FOCOS, new[] { new Vector3(2, 0, 0) });
-        PlayerPrefsX.SetVector3Array(ControleMosquito.PLAYER_PREF_POSICAO_MOSQUITO, new[] { new Vector3(4, 2, 0) });
-        PlayerPrefsX.SetVector3Array(ControleEnfermos.PLAYER_PREF_POSICAO_ENFERMOS, new[] { new Vector3(6, 0, 0) });
-        PlayerPrefs.SetFloat(ControleTempo.PLAYER_PREF_TEMPO_JOGADO, 42);
-        jogo = new Jogo(jogo.prefs, salvar: true);
+        Jogo jogo = Jogo.Salvo(() =>
+        {
+            PlayerPrefs.SetInt(Mapa.MAPA_SEED, 777);
+            PlayerPrefs.SetInt(ControleTutorial.PLAYER_PREFS_TUTORIAL, 1);
+            PlayerPrefsX.SetVector2Array(ControleHospital.PLAYER_PREF_POSICAO_HOSPITAIS, new[] { new Vector2(6, 6) });
+            PlayerPrefsX.SetVector2Array(ControleBaldio.PLAYER_PREF_TERRENOS_BALDIOS, new[] { new Vector2(0, 2) });
+            PlayerPrefsX.SetVector3Array(ControleFocos.PLAYER_PREF_POSICAO_FOCOS, new[] { new Vector3(2, 0, 0) });
+            PlayerPrefsX.SetVector3Array(ControleMosquito.PLAYER_PREF_POSICAO_MOSQUITO, new[] { new Vector3(4, 2, 0) });
+            PlayerPrefsX.SetVector3Array(ControleEnfermos.PLAYER_PREF_POSICAO_ENFERMOS, new[] { new Vector3(6, 0, 0) });
+            PlayerPrefs.SetFloat(ControleTempo.PLAYER_PREF_TEMPO_JOGADO, 42);
+        });
         jogo.Fazer("click ContinuarJogo", "wait 1.5");
         GameObject[,] casas = Mapa.Instance().mapaCasas;
         Assert.NotNull(casas[6, 6].GetComponent<Hospital>());

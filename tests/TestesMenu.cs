@@ -47,9 +47,7 @@ public class TestesMenu
     [Fact]
     public void RecordesListamOsTemposDoMaiorParaOMenor()
     {
-        Jogo jogo = new Jogo();
-        PlayerPrefsX.SetIntArray(ControleRecordes.PLAYER_PREF_PRECORDES, new[] { 60, 125, 7 });
-        jogo = new Jogo(jogo.prefs, salvar: true);
+        Jogo jogo = Jogo.Salvo(() => PlayerPrefsX.SetIntArray(ControleRecordes.PLAYER_PREF_PRECORDES, new[] { 60, 125, 7 }));
         string saida = jogo.Fazer("click Recordes", "wait 1");
         Assert.Contains("1 - 2 minutos e 5 segundos", saida);
         Assert.Contains("2 - 1 minuto", saida);

@@ -5,14 +5,15 @@ public class TestesPartida
 {
     static Jogo Continuar(int quadras, float tempo, int jardins, params Vector2[] baldios)
     {
-        Jogo jogo = new Jogo();
-        PlayerPrefs.SetInt(Mapa.MAPA_SEED, 99);
-        PlayerPrefs.SetInt(Mapa.QTDE_QUADRAS, quadras);
-        PlayerPrefs.SetInt(ControleTutorial.PLAYER_PREFS_TUTORIAL, 1);
-        PlayerPrefs.SetFloat(ControleTempo.PLAYER_PREF_TEMPO_JOGADO, tempo);
-        PlayerPrefs.SetInt(ControleJardim.PLAYER_PREF_JARDINS_LIMPOS, jardins);
-        PlayerPrefsX.SetVector2Array(ControleBaldio.PLAYER_PREF_TERRENOS_BALDIOS, baldios);
-        jogo = new Jogo(jogo.prefs, salvar: true);
+        Jogo jogo = Jogo.Salvo(() =>
+        {
+            PlayerPrefs.SetInt(Mapa.MAPA_SEED, 99);
+            PlayerPrefs.SetInt(Mapa.QTDE_QUADRAS, quadras);
+            PlayerPrefs.SetInt(ControleTutorial.PLAYER_PREFS_TUTORIAL, 1);
+            PlayerPrefs.SetFloat(ControleTempo.PLAYER_PREF_TEMPO_JOGADO, tempo);
+            PlayerPrefs.SetInt(ControleJardim.PLAYER_PREF_JARDINS_LIMPOS, jardins);
+            PlayerPrefsX.SetVector2Array(ControleBaldio.PLAYER_PREF_TERRENOS_BALDIOS, baldios);
+        });
         jogo.Fazer("click ContinuarJogo", "wait 1");
         return jogo;
     }

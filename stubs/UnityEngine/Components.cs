@@ -89,6 +89,13 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Sprite(string name) { this.name = name; }
+
+        /// <summary>Tells the host that a renderer or image now shows another sprite.</summary>
+        internal static Sprite Changed(Component c, Sprite old, Sprite value)
+        {
+            if (old != value) Engine.Notify(c, "sprite", old == null ? null : old.name, value == null ? null : value.name);
+            return value;
+        }
     }
 
     public class AudioClip : Object
@@ -111,12 +118,7 @@ namespace UnityEngine
         public Sprite sprite
         {
             get { return current; }
-            set
-            {
-                Sprite old = current;
-                current = value;
-                if (old != value) Engine.Notify(this, "sprite", old == null ? null : old.name, value == null ? null : value.name);
-            }
+            set { current = Sprite.Changed(this, current, value); }
         }
     }
 

@@ -109,12 +109,7 @@ namespace UnityEngine.UI
         public Sprite sprite
         {
             get { return current; }
-            set
-            {
-                Sprite old = current;
-                current = value;
-                if (old != value) Engine.Notify(this, "sprite", old == null ? null : old.name, value == null ? null : value.name);
-            }
+            set { current = Sprite.Changed(this, current, value); }
         }
     }
 

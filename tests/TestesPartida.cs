@@ -174,7 +174,7 @@ public class TestesPartida
         Assert.Equal(40, PlayerPrefs.GetFloat(ControlePreferences.PLAYER_PREF_VOLUME_SOM));
         Assert.Equal(0, PlayerPrefs.GetInt(ControlePreferences.PLAYER_PREF_ARVORE_FLORESTA));
         jogo.Fazer("key Escape", "click ContinuarJogo", "wait 1");
-        Assert.False(ControleArvore.Instance().transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(GameObject.FindObjectOfType<ControlePreferences>().florestaObject.activeSelf);
         Assert.True(ControleNavBar.Instance().navSystem.activeSelf);
     }
 }

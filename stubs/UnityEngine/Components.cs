@@ -14,7 +14,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
@@ -126,18 +125,11 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool isPlaying;
 
         public void PlayOneShot(AudioClip oneShot) { Engine.Notify(this, "sound", null, oneShot == null ? null : oneShot.name); }
 
-        public void Play()
-        {
-            isPlaying = true;
-            Engine.Notify(this, "sound", null, clip == null ? name : clip.name);
-        }
-
-        public void Stop() { isPlaying = false; }
+        public void Play() { Engine.Notify(this, "sound", null, clip == null ? name : clip.name); }
+        public void Stop() { }
     }
 
     public static class AudioListener
@@ -164,8 +156,6 @@ namespace UnityEngine
         AnimatorClip playing;
         float clipTime;
 
-        public string playingClip { get { return playing == null ? null : playing.name; } }
-
         public void SetInteger(string parameter, int value)
         {
             if (ints == null) ints = new Dictionary<string, int>();
@@ -176,13 +166,6 @@ namespace UnityEngine
             if (playing != null && playing.parameter == parameter) playing = null;
             foreach (AnimatorClip c in clips)
                 if (c.parameter == parameter && c.value == value) { playing = c; clipTime = 0; }
-        }
-
-        public int GetInteger(string parameter)
-        {
-            int v = 0;
-            if (ints != null) ints.TryGetValue(parameter, out v);
-            return v;
         }
 
         public void Play(string stateName, int layer, float normalizedTime)
@@ -205,10 +188,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float startSize = 1f;
-        public bool isPlaying;
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Projector : Behaviour

@@ -38,8 +38,6 @@ namespace UnityEngine
             File.WriteAllLines(path, lines);
         }
 
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteAll() { values.Clear(); }
         public static void SetString(string key, string value) { values[key] = value; }
         public static string GetString(string key, string defaultValue = "")
         {
@@ -105,7 +103,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseHeld && !mouseWasHeld; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseHeld && mouseWasHeld; }
         public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? scroll : 0f; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 

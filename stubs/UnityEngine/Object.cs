@@ -39,11 +39,6 @@ namespace UnityEngine
             return original is Component oc ? copy.GetComponent(oc.GetType()) : copy;
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
         public static Object FindObjectOfType(Type type)
         {
             foreach (GameObject go in Engine.SceneObjects())
@@ -168,7 +163,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return gameObjectRef; } }
         public Transform transform { get { return gameObjectRef.transform; } }
         public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
-        public string tag { get { return gameObjectRef.tag; } }
 
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
@@ -213,7 +207,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -224,7 +217,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -266,8 +258,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get { return parentRef; } set { SetParent(value, true); } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public void SetParent(Transform p) { SetParent(p, true); }
 

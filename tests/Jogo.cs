@@ -37,6 +37,15 @@ public class Jogo
         return jogo;
     }
 
+    /// <summary>Waits for the first breeding site and taps its lot, which opens its garden.</summary>
+    public Terreno Jardim()
+    {
+        Fazer("wait 2.1");
+        Terreno foco = ControleFocos.Instance().terrenosComFoco[0];
+        Fazer("tap " + foco.name, "wait 2");
+        return foco;
+    }
+
     public void Reiniciar() { Fazer("quit"); }
 
     /// <summary>A start of the program with a saved game that escrever puts in PlayerPrefs.</summary>

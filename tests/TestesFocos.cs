@@ -41,9 +41,7 @@ public class TestesFocos
     public void JardimLimpoContaEApagaOFoco()
     {
         Jogo jogo = Jogo.Novo();
-        jogo.Fazer("wait 2.1");
-        Terreno foco = ControleFocos.Instance().terrenosComFoco[0];
-        jogo.Fazer("tap " + foco.name, "wait 2");
+        Terreno foco = jogo.Jardim();
         Assert.True(ControleJardim.Instance().isModoJardimAtivo);
         Assert.Equal(0, Lote(0, 0).transform.localScale.x);
         foreach (ObjetoJardim item in foco.jardim.objetos.GetComponentsInChildren<ObjetoJardim>())
@@ -59,9 +57,7 @@ public class TestesFocos
     public void JardimComProblemaPerguntaAntesDeSair()
     {
         Jogo jogo = Jogo.Novo();
-        jogo.Fazer("wait 2.1");
-        Terreno foco = ControleFocos.Instance().terrenosComFoco[0];
-        jogo.Fazer("tap " + foco.name, "wait 2");
+        Terreno foco = jogo.Jardim();
         Assert.Contains("Problemas!", jogo.Fazer("key Escape"));
         jogo.Fazer("click Verificar");
         Assert.True(ControleJardim.Instance().isModoJardimAtivo);

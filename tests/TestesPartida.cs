@@ -38,8 +38,7 @@ public class TestesPartida
     public void SemDinheiroNoModoJardim()
     {
         Jogo jogo = Jogo.Novo();
-        jogo.Fazer("wait 2.1");
-        jogo.Fazer("tap " + ControleFocos.Instance().terrenosComFoco[0].name);
+        jogo.Jardim();
         Assert.DoesNotContain("DinheiroTexto", jogo.Fazer("wait 6"));
     }
 
@@ -131,8 +130,8 @@ public class TestesPartida
     public void EscapeSaiDoJardimAntesDeSairDaFase()
     {
         Jogo jogo = Jogo.Novo();
-        jogo.Fazer("wait 2.1");
-        jogo.Fazer("tap " + ControleFocos.Instance().terrenosComFoco[0].name, "wait 2", "key Escape", "click Sair", "wait 2");
+        jogo.Jardim();
+        jogo.Fazer("key Escape", "click Sair", "wait 2");
         Assert.Equal("Level1", Application.loadedLevelName);
         jogo.Fazer("key Escape", "wait 0.1");
         Assert.Equal("Menu", Application.loadedLevelName);

@@ -23,7 +23,7 @@ namespace UnityEngine
             get
             {
                 Camera first = null;
-                foreach (GameObject go in Engine.SceneObjects())
+                foreach (GameObject go in Engine.Objects())
                 {
                     Camera c = go.GetComponent<Camera>();
                     if (c == null || !go.activeInHierarchy) continue;
@@ -75,7 +75,7 @@ namespace UnityEngine
         public static Collider2D OverlapPoint(Vector2 point)
         {
             BoxCollider2D best = null;
-            foreach (GameObject go in Engine.SceneObjects())
+            foreach (GameObject go in Engine.Objects())
             {
                 BoxCollider2D box = go.GetComponent<BoxCollider2D>();
                 if (box == null || !box.enabled || !go.activeInHierarchy || !box.Contains(point)) continue;

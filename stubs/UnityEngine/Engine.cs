@@ -23,7 +23,7 @@ namespace UnityEngine
         internal static AsyncOperation pendingAsync;
         internal static double now;
 
-        public static int frameCount;
+        static int frameCount;
         public static bool quitRequested;
         public static readonly List<string> exceptions = new List<string>();
 
@@ -50,9 +50,7 @@ namespace UnityEngine
         }
 
         /// <summary>The live objects of the loaded scene, in creation order.</summary>
-        public static IEnumerable<GameObject> Objects() { return SceneObjects(); }
-
-        internal static IEnumerable<GameObject> SceneObjects()
+        public static IEnumerable<GameObject> Objects()
         {
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && !go.IsPrefab) yield return go;
@@ -242,7 +240,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
         }
 
-        public static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
@@ -386,7 +384,7 @@ namespace UnityEngine
         /// <summary>Destroys the scene's objects and builds the named scene with its builder.</summary>
         public static void LoadScene(string name)
         {
-            foreach (GameObject go in SceneObjects()) MarkDestroyed(go);
+            foreach (GameObject go in Objects()) MarkDestroyed(go);
             coroutines.Clear();
             invokes.RemoveAll(i => !i.owner);
             destroys.RemoveAll(d => !d.Key);
@@ -397,7 +395,7 @@ namespace UnityEngine
             building = true;
             try { builders[name](); }
             finally { building = false; }
-            foreach (GameObject go in SceneObjects())
+            foreach (GameObject go in Objects())
                 if (go.transform.parentRef == null) Awaken(go);
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (Runs(mb)) Call(mb, "OnLevelWasLoaded");

@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            foreach (GameObject go in Engine.SceneObjects())
+            foreach (GameObject go in Engine.Objects())
             {
                 if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components)

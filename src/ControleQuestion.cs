@@ -86,7 +86,7 @@ public class ControleQuestion : MonoBehaviour {
             // list throws.
             questao = listaQuestoesFOCO.questoes[UnityEngine.Random.Range(0, listaQuestoesFOCO.questoes.Count)];
         }
-        // Any other group leaves the previous question in place, which is null on the first call.
+        // GrupoPrevencao_FOCO has the value of GrupoSintomas_FOCO, so it draws from listaQuestoesFOCO too.
         if (grupo == GrupoQuestoes.GrupoSintomas_ENFERMO) {
             questao = listaQuestoesENFERMO.questoes[UnityEngine.Random.Range(0, listaQuestoesENFERMO.questoes.Count)];
         }

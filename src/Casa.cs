@@ -76,7 +76,7 @@ public class Casa : Terreno
         {
             // An active marker takes the click first; only an empty lot with a menu opens the
             // build menu.
-            if (marker.temFocoAtivo() || marker.temMosquitoAtivo() || marker.temEnfermoAtivo())
+            if (marker && (marker.temFocoAtivo() || marker.temMosquitoAtivo() || marker.temEnfermoAtivo()))
             {
                 marker.clicouMarker();
             }

@@ -79,8 +79,9 @@ public class JardimTerreno : Terreno {
             objs = objetos.GetComponentsInChildren<ObjetoJardim>();
         }
 
-        // With no objects there is nothing to mess up, and the random pick below would fail.
-        if(objs == null || objs.GetLength(0) == 0) {
+        // With no objects, or only decorative ones, there is nothing to mess up, and the random
+        // pick below would fail or never end.
+        if(objs == null || objs.GetLength(0) == 0 || System.Array.TrueForAll(objs, obj => obj.decorativo)) {
             return;
         }
 

@@ -68,7 +68,7 @@ public class Mapa : MonoBehaviour
     
     void OnLevelWasLoaded()
     {
-        Camera.main.transform.position.Set(0, Instance().sizeY * 2.5f, 0);
+        Camera.main.transform.position = new Vector3(0, Instance().sizeY * 2.5f, Camera.main.transform.position.z);
     }
 
     /// <summary>
@@ -152,8 +152,6 @@ public class Mapa : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        Camera.main.transform.position = new Vector3(0, 2.5f * Instance().sizeX, -100);
-        
         // The seed must be set before popularListPredios and the hospital draw; both consume
         // Random, and any new Random call placed earlier would change every saved map.
         int mapaSeed = PlayerPrefs.GetInt(MAPA_SEED, Random.Range(1, int.MaxValue));
@@ -162,6 +160,8 @@ public class Mapa : MonoBehaviour
         //Deve buscar do playerPrefs
         sizeX = PlayerPrefs.GetInt(QTDE_QUADRAS, QTDE_INICIAL_QUADRAS);
         sizeY = sizeX;
+
+        Camera.main.transform.position = new Vector3(0, 2.5f * Instance().sizeX, -100);
 
         popularListPredios();
         

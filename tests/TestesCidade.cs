@@ -57,6 +57,7 @@ public class TestesMapa
         Assert.Equal(50.8f, ControleArvore.Instance().arvoresCima.transform.position.y, 3);
         Assert.Equal(3.1f, GameObject.FindObjectOfType<Neblina>().transform.localScale.x, 3);
         Assert.Contains("HUD/PopulacaoTexto: 512", jogo.saida);
+        Assert.Equal(20, Camera.main.transform.position.y, 3);
         Assert.Empty(Engine.exceptions);
     }
 }

@@ -60,8 +60,8 @@ public class ControleHospital : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// When continuandoJogo is true the balance check and saving are skipped because the hospital
-	/// is being restored from saved data.
+	/// When continuandoJogo is true the balance check, the charge and saving are skipped because
+	/// the hospital is being restored from saved data.
 	/// </summary>
 	public void createHospital(Terreno terreno, bool continuandoJogo){
 
@@ -83,7 +83,9 @@ public class ControleHospital : MonoBehaviour {
 		} else {
 			
 			// Subtrai dinheiro para construção de novo hospital.
-			ControleDinheiro.Instance().aumentaDinheiro(preco * -1);
+			if (continuandoJogo == false) {
+				ControleDinheiro.Instance().aumentaDinheiro(preco * -1);
+			}
 
 			Vector3 pos = terreno.transform.position;
 			Transform pai = terreno.transform.parent;
@@ -129,7 +131,7 @@ public class ControleHospital : MonoBehaviour {
 			if(terreno.jardim.ruaCima1 == null && terreno.jardim.ruaCima2 == null) {
 				t2.RemoveRuasCima();
 			}
-			if(terreno.ruaBaixo1 == null && terreno.ruaBaixo2 == null) {
+			if(terreno.jardim.ruaBaixo1 == null && terreno.jardim.ruaBaixo2 == null) {
 				t2.RemoveRuasBaixo();
 			}
 			// The originals are destroyed last because their fields are read above.

@@ -127,8 +127,8 @@ public class ControleFase : MonoBehaviour {
 				Instance ().fimJogo (motivo);
 			} 
 			// Vacant lots above 20% of the blocks end the game; with 16 blocks the limit is 3.2,
-			// so a fourth lot loses. Both checks can fire in the same pass.
-			if (ControleBaldio.Instance ().quantidadeBaldios > Mapa.Instance ().getQtdeTotalQuadras () * 0.2f) {
+			// so a fourth lot loses. Checked only when the hotspots have not ended the game.
+			else if (ControleBaldio.Instance ().quantidadeBaldios > Mapa.Instance ().getQtdeTotalQuadras () * 0.2f) {
 				var motivo = "Muitas pessoas se mudaram de sua cidade!";
 				Instance ().fimJogo (motivo);
 			} 

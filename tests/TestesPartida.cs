@@ -84,9 +84,10 @@ public class TestesPartida
     [Fact]
     public void FocosAlemDasQuadrasAcabamOJogo()
     {
-        Jogo jogo = Continuar(4, 0, 0);
+        Jogo jogo = Continuar(4, 0, 0, new Vector2(0, 0), new Vector2(2, 0), new Vector2(4, 0), new Vector2(6, 0));
         ControleFocos.Instance().numeroFocosAtivos = 17;
         Assert.Contains("Sua cidade ficou infestada de mosquitos!", jogo.Fazer("wait 5"));
+        Assert.Single(PlayerPrefsX.GetIntArray(ControleRecordes.PLAYER_PREF_PRECORDES));
     }
 
     [Fact]

@@ -18,6 +18,11 @@ public class ControleFolheto : MonoBehaviour {
     /// </summary>
     public static string PLAYER_PREF_COOLDOWN_FOLHETO = "cooldownFolheto";
 
+    /// <summary>
+    /// Holds the crossing the campaign was sent to, so a restored campaign keeps its area.
+    /// </summary>
+    public static string PLAYER_PREF_PONTO_FOLHETO = "pontoFolheto";
+
     private UnityEngine.Events.UnityAction continueAction;
 
     private UnityEngine.Events.UnityAction continueGamePosQuestoesAcao;
@@ -94,6 +99,7 @@ public class ControleFolheto : MonoBehaviour {
         // restarted with the remaining time.
         if (tempoFolheto > 0) {
             this.tempoFimCampanha = tempoFolheto;
+            this.pontoSelecionadoMatriz = PlayerPrefsX.GetVector2(ControleFolheto.PLAYER_PREF_PONTO_FOLHETO);
 
             // Ativa campanha.
             StartCoroutine(this.ativarCampanha());
@@ -189,8 +195,8 @@ public class ControleFolheto : MonoBehaviour {
 	/// Abre questionário para verificar se as dicas estão corretas
 	/// </summary>
 	private void ok(){
-        // Strictly greater: a balance exactly equal to the price is refused.
-        if(ControleDinheiro.Instance().getTotalDinheiro() > this.preco) {
+        // A balance equal to the price is enough.
+        if(ControleDinheiro.Instance().getTotalDinheiro() >= this.preco) {
 			
 			QuestionModalPanelDetails questionDetails = new QuestionModalPanelDetails();
 			questionDetails.title = "Atenção:";
@@ -292,10 +298,6 @@ public class ControleFolheto : MonoBehaviour {
     /// </summary>
     /// <returns>The campanha.</returns>
     public IEnumerator ativarCampanha() {
-        // The target is taken from the camera position at this moment, so a campaign restored in
-        // Start is centred on the current view, not the original target.
-        selecionarPonto();
-
         this.campanhaEmVigor = true;
         this.marcaCasasFolheto(true);
 
@@ -337,11 +339,14 @@ public class ControleFolheto : MonoBehaviour {
 		pontoSelecionadoMatriz = Mapa.obterPosicaoMatrizCruzamentos(posicao);
 		// Rounded to the nearest crossing so marcaCasasFolheto gets whole grid indices.
 		pontoSelecionadoMatriz = new Vector3 (Mathf.Round (pontoSelecionadoMatriz.x), Mathf.Round (pontoSelecionadoMatriz.y));
+		PlayerPrefsX.SetVector2(ControleFolheto.PLAYER_PREF_PONTO_FOLHETO, pontoSelecionadoMatriz);
 	}
 
 	public void enviaCampanhaProAlvo() {
 		ControleAlvo.Instance().desativar();
 		ControleDinheiro.Instance ().aumentaDinheiro (preco * -1);
+		// The target is taken from the camera position when the campaign is sent.
+		selecionarPonto();
 
         // The campaign timer and the cooldown start together, so with 1 minute active and 2
         // minutes cooldown the campaign can be bought again 1 minute after it ends.

@@ -138,8 +138,8 @@ public class ControleInseticida : MonoBehaviour {
 	/// Abre questionário para verificar se as dicas estão corretas
 	/// </summary>
 	private void ok(){
-		// Strictly greater: a balance exactly equal to the 750 price is refused.
-		if(ControleDinheiro.Instance().getTotalDinheiro() > this.preco) {
+		// A balance equal to the 750 price is enough.
+		if(ControleDinheiro.Instance().getTotalDinheiro() >= this.preco) {
 			
 			QuestionModalPanelDetails questionDetails = new QuestionModalPanelDetails();
 			questionDetails.title = "Atenção:";

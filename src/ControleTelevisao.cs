@@ -140,8 +140,8 @@ public class ControleTelevisao : MonoBehaviour {
 	}
 	
 	private void ok (){
-		// Strictly greater: with exactly 400 in cash the purchase is refused.
-		if(ControleDinheiro.Instance().getTotalDinheiro() > preco){
+		// A balance equal to the price is enough.
+		if(ControleDinheiro.Instance().getTotalDinheiro() >= preco){
 			
 				QuestionModalPanelDetails details = new QuestionModalPanelDetails();
 				details.title = "Atenção:";

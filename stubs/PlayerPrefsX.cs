@@ -1,6 +1,6 @@
-// A small working replacement for the community PlayerPrefsX script: int, Vector2 and Vector3
-// arrays kept in PlayerPrefs as text. Only the members the game calls; a missing key gives an
-// empty array.
+// A small working replacement for the community PlayerPrefsX script: a Vector2 and int, Vector2
+// and Vector3 arrays kept in PlayerPrefs as text. Only the members the game calls; a missing key
+// gives an empty array, or a zero Vector2.
 using System.Globalization;
 using UnityEngine;
 
@@ -34,6 +34,17 @@ public class PlayerPrefsX
         Vector2[] values = new Vector2[numbers.Length / 2];
         for (int i = 0; i < values.Length; i++) values[i] = new Vector2(numbers[i * 2], numbers[i * 2 + 1]);
         return values;
+    }
+
+    public static void SetVector2(string key, Vector2 value)
+    {
+        SetVector2Array(key, new[] { value });
+    }
+
+    public static Vector2 GetVector2(string key)
+    {
+        Vector2[] values = GetVector2Array(key);
+        return values.Length > 0 ? values[0] : new Vector2();
     }
 
     public static void SetVector3Array(string key, Vector3[] values)

@@ -51,7 +51,7 @@ public class TestesCampanhas
         jogo.Fazer("click Televisao", "click Comprar", "click Pendurar alho atrás da porta.", "click Responder");
         Assert.Contains("Errado!", jogo.Fazer("wait 2.1"));
         jogo.Fazer("click Fechar");
-        ControleDinheiro.Instance().aumentaDinheiro(400 - ControleDinheiro.Instance().getTotalDinheiro());
+        ControleDinheiro.Instance().aumentaDinheiro(399 - ControleDinheiro.Instance().getTotalDinheiro());
         Assert.Contains("Recursos Insuficientes", jogo.Fazer("click Televisao", "click Comprar"));
         Assert.False(ControleTelevisao.Instance().campanhaEmVigor);
     }
@@ -66,11 +66,15 @@ public class TestesCampanhas
         Assert.Contains("mostra HUD/EnviarPanfleto", alvo);
         Assert.Contains("esconde HUD/BotoesDireita", alvo);
         Assert.True(ControleAlvo.Instance().ativo);
-        jogo.Fazer("click EnviarPanfleto");
+        jogo.Fazer("drag 400 240 200 240", "click EnviarPanfleto");
         Assert.False(ControleAlvo.Instance().ativo);
         Assert.Equal(850, ControleDinheiro.Instance().getTotalDinheiro());
         Assert.True(ControleFolheto.Instance().campanhaEmVigor);
-        Assert.Equal(new Vector2(2, 2), ControleFolheto.Instance().pontoSelecionadoMatriz);
+        Assert.Equal(new Vector2(3, 2), ControleFolheto.Instance().pontoSelecionadoMatriz);
+        // A campaign resumed with the saved game keeps its area, wherever the camera starts.
+        jogo.Fazer("wait 10.1", "key Escape", "click ContinuarJogo", "wait 1");
+        Assert.True(ControleFolheto.Instance().campanhaEmVigor);
+        Assert.Equal(new Vector2(3, 2), ControleFolheto.Instance().pontoSelecionadoMatriz);
     }
 
     [Fact]

@@ -173,7 +173,7 @@ public class Ambulancia : MonoBehaviour
         {
             destinoN = destino3;
         }
-        else if (count > 4)
+        else if (count > 3)
         {
             return;
         }

@@ -152,9 +152,8 @@ public class ControleEnfermos : MonoBehaviour
 			}
 		} while (!terreno.podeReceberEnfermo() && qtdeTentativas > 0);
 		
-		// If the fifth try fails the search returns null, and so does an acceptable lot found on
-		// that last try.
-		if (qtdeTentativas <= 0) {
+		// If no try finds an acceptable lot the search returns null.
+		if (!terreno.podeReceberEnfermo()) {
 			return null;
 		}
 		return terreno;

@@ -213,8 +213,6 @@ public class ControleFocos : MonoBehaviour
 		var qtdeTentativas = 20;
 		
 		do {
-			qtdeTentativas--;
-			
 				var x = Random.Range(0, rowCount);
 				var y = Random.Range(0, colCount);
 				
@@ -235,11 +233,11 @@ public class ControleFocos : MonoBehaviour
 			if (terreno.podeReceberFoco() && !naoContemNome){
 					break;
 				}
+			qtdeTentativas--;
 			
 		} while (qtdeTentativas > 0);
 		
-		// If the twentieth try fails the search returns null, and so does a match found on that
-		// last try.
+		// If all twenty tries fail the search returns null.
 		if (qtdeTentativas <= 0) {
 			return null;
 		}

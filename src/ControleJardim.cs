@@ -160,6 +160,7 @@ public class ControleJardim : MonoBehaviour {
         posicaoOriginalCamera = Camera.main.transform.position;
         ortographicSizeOriginalCamera = Camera.main.orthographicSize;
 
+        focalizado = false;
         focalizar = true;
         ControleInterface.Instance().ativarModoJardim();
         podeArrumarObjetos = true;

@@ -89,10 +89,12 @@ public class Marker : MonoBehaviour
 
     public void toFocoMarkerState(float playbackTime = 0)
     {
-        // Tints the house red before the state change, even when the current state ignores the
-        // change.
-        terreno.casa.GetComponent<SpriteRenderer>().color = Color.red;
         currentState.toFocoMarkerState();
+        // Tints the house red only when the current state took the change.
+        if (temFocoAtivo())
+        {
+            terreno.casa.GetComponent<SpriteRenderer>().color = Color.red;
+        }
         animator.SetInteger("situacaoFillAmount", 1);
         animator.speed = 1;
     }

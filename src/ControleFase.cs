@@ -125,10 +125,9 @@ public class ControleFase : MonoBehaviour {
 			if (ControleFocos.Instance ().numeroFocosAtivos > Mapa.Instance ().getQtdeTotalQuadras ()) {
 				var motivo = "Sua cidade ficou infestada de mosquitos!";
 				Instance ().fimJogo (motivo);
-			} 
-			// Vacant lots above 20% of the blocks end the game; with 16 blocks the limit is 3.2,
-			// so a fourth lot loses. Checked only when the hotspots have not ended the game.
-			else if (ControleBaldio.Instance ().quantidadeBaldios > Mapa.Instance ().getQtdeTotalQuadras () * 0.2f) {
+			} else if (ControleBaldio.Instance ().quantidadeBaldios > Mapa.Instance ().getQtdeTotalQuadras () * 0.2f) {
+				// Vacant lots above 20% of the blocks end the game; with 16 blocks the limit is 3.2,
+				// so a fourth lot loses. Checked only when the hotspots have not ended the game.
 				var motivo = "Muitas pessoas se mudaram de sua cidade!";
 				Instance ().fimJogo (motivo);
 			} 

@@ -49,18 +49,18 @@ public class ControleAmbulancia : MonoBehaviour
         }
         else
         {
-            ModalPanelDetails panelBd = new ModalPanelDetails();
+            ModalPanelDetails details = new ModalPanelDetails();
 
-            panelBd.title = "Problema!";
-            panelBd.question = "Não há ambulância disponível!\nTente novamente mais tarde.";
-            panelBd.iconImage = ambulanciaIcon;
+            details.title = "Problema!";
+            details.question = "Não há ambulância disponível!\nTente novamente mais tarde.";
+            details.iconImage = ambulanciaIcon;
 
-            panelBd.button1Details = new EventButtonDetails();
-            panelBd.button1Details.unityAction = continueAction;
-            panelBd.button1Details.buttonBackground = buttonIconLeft;
-            panelBd.button1Details.buttonTitle = "Fechar";
+            details.button1Details = new EventButtonDetails();
+            details.button1Details.unityAction = continueAction;
+            details.button1Details.buttonBackground = buttonIconLeft;
+            details.button1Details.buttonTitle = "Fechar";
 
-            ModalPanel.Instance().NewChoice(panelBd);
+            ModalPanel.Instance().NewChoice(details);
             return false;
         }
     }

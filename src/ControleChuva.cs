@@ -52,16 +52,16 @@ public class ControleChuva : MonoBehaviour {
 	public IEnumerator pararChuva(){
 		// The duration counts down in 10-second steps, so 7.2 to 12 becomes one or two waits of 10
 		// seconds of real time.
-		float tempoFimCampanha = Random.Range(tempoChuvaMinimo, tempoChuvaMaximo);
-		while(tempoFimCampanha > 0){
+		float tempoFimChuva = Random.Range(tempoChuvaMinimo, tempoChuvaMaximo);
+		while(tempoFimChuva > 0){
 			yield return new WaitForSeconds(10);
 
 			// Time spent in garden mode does not count, so rain lasts through it.
 			if(!ControleJardim.Instance().isModoJardimAtivo){
-				tempoFimCampanha = tempoFimCampanha - 10;
+				tempoFimChuva = tempoFimChuva - 10;
 			}
 		}
-		tempoFimCampanha = 0;
+		tempoFimChuva = 0;
 
 		pararSomChuva();
 		chuva.SetActive(false);

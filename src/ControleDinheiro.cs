@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 public class ControleDinheiro : MonoBehaviour {
 
-	private int count;
+	private int dinheiro;
 	public Text dinheiroText;
 	public Sprite moneyIcon;
 	public Sprite buttonIconLeft;
@@ -31,7 +31,7 @@ public class ControleDinheiro : MonoBehaviour {
 	void Start () 
 	{
 		// Loads the saved balance, or 1000 for a new game.
-		count = PlayerPrefs.GetInt (PLAYER_PREF_DINHEIRO, granaInicial);
+		dinheiro = PlayerPrefs.GetInt (PLAYER_PREF_DINHEIRO, granaInicial);
 
 		// The coroutine calls aumentaMoney at once and then every 5 seconds.
 		StartCoroutine(InvokeMethod(aumentaMoney, 5.0F));
@@ -53,14 +53,14 @@ public class ControleDinheiro : MonoBehaviour {
 		}
 		// Income is 0.65 per block, truncated; for example 16 blocks give 10 per tick and 1 block
 		// gives 0.
-		count += (int)(Mapa.Instance ().getQtdeTotalQuadras() * constMultiplicacaoDinheiro);
+		dinheiro += (int)(Mapa.Instance ().getQtdeTotalQuadras() * constMultiplicacaoDinheiro);
 
-		dinheiroText.text = count.ToString();
+		dinheiroText.text = dinheiro.ToString();
 	}
 	public void aumentaDinheiro(int valor) {
-		count += valor;
+		dinheiro += valor;
 		
-		dinheiroText.text = count.ToString();
+		dinheiroText.text = dinheiro.ToString();
 	}
 
 	/// <summary>
@@ -85,7 +85,7 @@ public class ControleDinheiro : MonoBehaviour {
 
 	public int getTotalDinheiro()
 	{
-		return count;
+		return dinheiro;
 	}
 
 	void OnApplicationQuit(){
@@ -94,6 +94,6 @@ public class ControleDinheiro : MonoBehaviour {
 
 	public void salvar()
 	{
-		PlayerPrefs.SetInt (PLAYER_PREF_DINHEIRO, count);
+		PlayerPrefs.SetInt (PLAYER_PREF_DINHEIRO, dinheiro);
 	}
 }

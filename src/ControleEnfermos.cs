@@ -117,9 +117,9 @@ public class ControleEnfermos : MonoBehaviour
 				List<Terreno> listaDeReferencia = ControleMosquito.Instance ().terrenosComMosquito;
 				
 				
-				Terreno terrenoImportanteComMosquito = listaDeReferencia [Random.Range (0, listaDeReferencia.Count)];
+				Terreno terrenoComMosquito = listaDeReferencia [Random.Range (0, listaDeReferencia.Count)];
 				
-				Vector3 posicaoMatriz = terrenoImportanteComMosquito.posicaoMatriz;
+				Vector3 posicaoMatriz = terrenoComMosquito.posicaoMatriz;
 				
 				float rangeSize = 3;
 				

@@ -100,12 +100,12 @@ public class ControleFocos : MonoBehaviour
 		// The interval shrinks by 5% per 60 seconds; at 300 seconds it is 9 × 0.95^5, about 6.96.
 		var multiplicador = System.Math.Pow (multiplicadorInterval, quantidadeIntervalos);
 		
-		var randomInterval = interval * (float)multiplicador;
+		var intervaloAtual = interval * (float)multiplicador;
 		if (ControleChuva.Instance ().chuvaAtiva) {
 			// Rain makes hotspots three times as frequent.
-			randomInterval = randomInterval / 3;
+			intervaloAtual = intervaloAtual / 3;
 		}
-		return randomInterval;
+		return intervaloAtual;
 	}
 	
 	private void testaDespertarDeFoco ()
@@ -228,9 +228,9 @@ public class ControleFocos : MonoBehaviour
 						name = name.Substring(name.IndexOf("]") + 1);
 					}
 			
-			var naoContemNome = listaNomeDosUltimosJardinsComFocosCriados.Contains(name);
+			var contemNome = listaNomeDosUltimosJardinsComFocosCriados.Contains(name);
 			// The name check keeps new hotspots off the last 3 gardens used.
-			if (terreno.podeReceberFoco() && !naoContemNome){
+			if (terreno.podeReceberFoco() && !contemNome){
 					break;
 				}
 			qtdeTentativas--;
@@ -242,9 +242,9 @@ public class ControleFocos : MonoBehaviour
 			return null;
 		}
 
-		var contem = terreno.jardim.name;
-		contem = contem.Substring(contem.IndexOf("]") + 1);
-		listaNomeDosUltimosJardinsComFocosCriados.Add(contem);
+		var nomeJardim = terreno.jardim.name;
+		nomeJardim = nomeJardim.Substring(nomeJardim.IndexOf("]") + 1);
+		listaNomeDosUltimosJardinsComFocosCriados.Add(nomeJardim);
 		
 		// The list holds only the 3 most recent names, oldest first.
 		if(listaNomeDosUltimosJardinsComFocosCriados.Count > 3){

@@ -116,8 +116,8 @@ public class ControleHospital : MonoBehaviour {
 				t.RemoveRuasBaixo();
 			}
 			// The prefab's Terreno component must be a Hospital, otherwise this cast throws.
-			Hospital comerc = (Hospital)t;
-			comerc.atrasHospital = new Vector2(objeto.transform.position.x + 3.5f, objeto.transform.position.y + 1.75f);
+			Hospital hospital = (Hospital)t;
+			hospital.atrasHospital = new Vector2(objeto.transform.position.x + 3.5f, objeto.transform.position.y + 1.75f);
 			Instance().adicionarHospital(objeto);
 			
 			// The old lot's garden is replaced by the prefab's garden at the same grid cell,

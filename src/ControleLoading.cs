@@ -42,13 +42,13 @@ public class ControleLoading : MonoBehaviour {
         // Shows the previous loadProgress before loading starts; it is 0 on a fresh instance.
         texto.text = "Carregando... " + loadProgress + "%";
 
-        AsyncOperation asynco = Application.LoadLevelAsync(sceneName);
+        AsyncOperation operacao = Application.LoadLevelAsync(sceneName);
 
         // Async progress stops near 0.9 until activation, so the bar never reaches full before the
         // scene switches.
-        while (!asynco.isDone) {
-            loadProgress = (int)(100 * asynco.progress);
-            loadingBar.fillAmount = asynco.progress;
+        while (!operacao.isDone) {
+            loadProgress = (int)(100 * operacao.progress);
+            loadingBar.fillAmount = operacao.progress;
             texto.text = "Carregando... " + loadProgress + "%";
             yield return null;
         }

@@ -40,14 +40,14 @@ public class ControleMosquito : MonoBehaviour {
     }
 
     public void salvar() {
-        Vector3[] v = new Vector3[terrenosComMosquito.Count];
+        Vector3[] pontos = new Vector3[terrenosComMosquito.Count];
         for (int i = 0; i < terrenosComMosquito.Count; i++) {
             Terreno terreno = terrenosComMosquito[i];
-            Vector2 v2 = terreno.posicaoMatriz;
+            Vector2 posicaoMatriz = terreno.posicaoMatriz;
             // Grid positions are stored as Vector3 with z set to 0.
-            v[i] = new Vector3(v2.x, v2.y, 0);
+            pontos[i] = new Vector3(posicaoMatriz.x, posicaoMatriz.y, 0);
         }
-        PlayerPrefsX.SetVector3Array(PLAYER_PREF_POSICAO_MOSQUITO, v);
+        PlayerPrefsX.SetVector3Array(PLAYER_PREF_POSICAO_MOSQUITO, pontos);
     }
 
 }

@@ -96,9 +96,9 @@ public class ControleQuestion : MonoBehaviour {
 
         // Reorders a copy, then writes it back into the question, so the stored order changes on
         // every draw.
-        Resposta[] arrayTest = (Resposta[]) ShuffleList(respostasArray).ToArray(typeof(Resposta));
+        Resposta[] respostasEmbaralhadas = (Resposta[]) ShuffleList(respostasArray).ToArray(typeof(Resposta));
 
-        questao.respostas = new List<Resposta>(arrayTest);
+        questao.respostas = new List<Resposta>(respostasEmbaralhadas);
 	    // Needs at least four answers; only the first four after shuffling are shown.
 	    details.resposta1 = questao.respostas[0].resposta;
 	    details.resposta2 = questao.respostas[1].resposta;

@@ -82,13 +82,13 @@ public class ControleTelevisao : MonoBehaviour {
 	public void usarTelevisao(){
 		ModalPanelDetailsCampanha details = new ModalPanelDetailsCampanha();
 		details.title = "Anúncio na TV:";
-		string bonus = "";
+		string mensagemCooldown = "";
 		// tempoFimCooldown is only nonzero while a cooldown is counting, so the wait text appears
 		// just then.
 		if(tempoFimCooldown != 0){
-			bonus = "\n\nAguarde " + getStringTempoCoolDown() + " para poder utilizar novamente a campanha televisiva.";
+			mensagemCooldown = "\n\nAguarde " + getStringTempoCoolDown() + " para poder utilizar novamente a campanha televisiva.";
 		}
-		details.question = "Campanha educativa de prevenção à dengue veiculada na televisão. Diminui o surgimento de novos focos de dengue.\n\nRAIO DE AÇÃO: Toda cidade.\nTEMPO ATIVO: " + duracao + " min.\nTEMPO PARA USAR NOVAMENTE: " + tempoCooldown + " min"+bonus;
+		details.question = "Campanha educativa de prevenção à dengue veiculada na televisão. Diminui o surgimento de novos focos de dengue.\n\nRAIO DE AÇÃO: Toda cidade.\nTEMPO ATIVO: " + duracao + " min.\nTEMPO PARA USAR NOVAMENTE: " + tempoCooldown + " min"+mensagemCooldown;
 		details.preco = preco.ToString();
 		details.iconImage = campanhaIcon;
 		

@@ -13,19 +13,19 @@ public class Hospital : Terreno {
 	public GameObject prefabAmbulancia;
 	
 	void Start () {
-		GameObject ambul = Instantiate(prefabAmbulancia, atrasHospital, Quaternion.identity) as GameObject;
-		Ambulancia heliambul = ambul.GetComponent<Ambulancia>();
-		heliambul.hospitalOrigem = this;
+		GameObject ambulanciaObj = Instantiate(prefabAmbulancia, atrasHospital, Quaternion.identity) as GameObject;
+		Ambulancia primeiraAmbulancia = ambulanciaObj.GetComponent<Ambulancia>();
+		primeiraAmbulancia.hospitalOrigem = this;
 		// Ambulances start hidden until dispatched.
-		heliambul.gameObject.SetActive(false);
-		ambulancias.Add(heliambul);
+		primeiraAmbulancia.gameObject.SetActive(false);
+		ambulancias.Add(primeiraAmbulancia);
 		ControleAmbulancia.Instance().addAmbulancia();
 		
-		ambul = Instantiate(prefabAmbulancia, atrasHospital, Quaternion.identity) as GameObject;
-		Ambulancia heliambul2 = ambul.GetComponent<Ambulancia>();
-		heliambul2.hospitalOrigem = this;
-		heliambul2.gameObject.SetActive(false);
-		ambulancias.Add(heliambul2);
+		ambulanciaObj = Instantiate(prefabAmbulancia, atrasHospital, Quaternion.identity) as GameObject;
+		Ambulancia segundaAmbulancia = ambulanciaObj.GetComponent<Ambulancia>();
+		segundaAmbulancia.hospitalOrigem = this;
+		segundaAmbulancia.gameObject.SetActive(false);
+		ambulancias.Add(segundaAmbulancia);
 		ControleAmbulancia.Instance().addAmbulancia();
 	}
 	
@@ -33,9 +33,9 @@ public class Hospital : Terreno {
 	/// Sends the first available ambulance in list order; false when all are busy.
 	/// </summary>
 	public bool pedirAmbulancia(Terreno terreno){
-		foreach (var ambul in ambulancias) {
-			if (ambul.isDisponivel()){
-				ambul.enviarAmbulancia(terreno);
+		foreach (var ambulancia in ambulancias) {
+			if (ambulancia.isDisponivel()){
+				ambulancia.enviarAmbulancia(terreno);
 				return true;
 			}
 		}

@@ -299,10 +299,10 @@ public class Mapa : MonoBehaviour
                 // it has no garden.
                 if (frenteCasaParaRemoverRualEPintar || imparParqueParaPintar)
                 {
-                    var mapaCasasTela = mapaCasas[x - 1, y].GetComponent<Terreno>();
-                    if (mapaCasasTela != null && mapaCasasTela.jardimPrefab != null)
+                    var terrenoComJardim = mapaCasas[x - 1, y].GetComponent<Terreno>();
+                    if (terrenoComJardim != null && terrenoComJardim.jardimPrefab != null)
                     {
-                        prefabToInstanciate = mapaCasasTela.jardimPrefab;
+                        prefabToInstanciate = terrenoComJardim.jardimPrefab;
                     }
                     else
                     {
@@ -514,10 +514,10 @@ public class Mapa : MonoBehaviour
             terreno.transform.position = new Vector3(position.x, position.y, position.y);
         }
 
-        foreach (Transform nomeduaesquina in ruas.transform)
+        foreach (Transform esquina in ruas.transform)
         {
-            Vector3 position = nomeduaesquina.transform.position;
-            nomeduaesquina.transform.position = new Vector3(position.x, position.y, position.y);
+            Vector3 position = esquina.transform.position;
+            esquina.transform.position = new Vector3(position.x, position.y, position.y);
         }
     }
     

@@ -13,32 +13,32 @@ public class NaviSystem : MonoBehaviour {
 	}
 
 	public void left(){
-		Vector3 teste = _camera.transform.position;
+		Vector3 posicao = _camera.transform.position;
 		// The step is a fifth of the orthographic size, so it grows with zoom out. Size 10 moves 2
 		// units per press.
 		scale = (_camera.orthographicSize )/5;
-		_camera.transform.position = new Vector3 (teste.x - scale, teste.y, teste.z);
+		_camera.transform.position = new Vector3 (posicao.x - scale, posicao.y, posicao.z);
 		limitaCantos ();
 	}
 
 	public void right(){
-		Vector3 teste = _camera.transform.position;
+		Vector3 posicao = _camera.transform.position;
 		scale = (_camera.orthographicSize )/5;
-		_camera.transform.position = new Vector3 (teste.x + scale, teste.y, teste.z);
+		_camera.transform.position = new Vector3 (posicao.x + scale, posicao.y, posicao.z);
 		limitaCantos ();
 	}
 
 	public void up(){
-		Vector3 teste = _camera.transform.position;
+		Vector3 posicao = _camera.transform.position;
 		scale = (_camera.orthographicSize )/5;
-		_camera.transform.position = new Vector3 (teste.x, teste.y + scale, teste.z);
+		_camera.transform.position = new Vector3 (posicao.x, posicao.y + scale, posicao.z);
 		limitaCantos ();
 	}
 
 	public void down(){
-		Vector3 teste = _camera.transform.position;
+		Vector3 posicao = _camera.transform.position;
 		scale = (_camera.orthographicSize )/5;
-		_camera.transform.position = new Vector3 (teste.x, teste.y - scale, teste.z);
+		_camera.transform.position = new Vector3 (posicao.x, posicao.y - scale, posicao.z);
 		limitaCantos ();
 	}
 

@@ -192,38 +192,38 @@ public abstract class Terreno : MonoBehaviour
 	public void arrumaPaiParent(){
 		// Moves the street pieces under the map's street object, so destroying this plot no longer
 		// destroys them with it. Null or removed streets are skipped.
-		Transform Aux = Mapa.Instance ().ruas.transform;
+		Transform paiRuas = Mapa.Instance ().ruas.transform;
 
 		if (ruaFrente1 != null) {
-			ruaFrente1.transform.SetParent (Aux);
+			ruaFrente1.transform.SetParent (paiRuas);
 		}
 
 		if (ruaFrente2 != null) {
-			ruaFrente2.transform.SetParent (Aux);
+			ruaFrente2.transform.SetParent (paiRuas);
 		}
 
 		if (ruaBaixo1 != null) {
-			ruaBaixo1.transform.SetParent (Aux);
+			ruaBaixo1.transform.SetParent (paiRuas);
 		}
 
 		if (ruaBaixo2 != null) {
-			ruaBaixo2.transform.SetParent (Aux);
+			ruaBaixo2.transform.SetParent (paiRuas);
 		}
 
 		if (ruaCima1 != null) {
-			ruaCima1.transform.SetParent (Aux);
+			ruaCima1.transform.SetParent (paiRuas);
 		}
 
 		if (ruaCima2 != null) {
-			ruaCima2.transform.SetParent (Aux);
+			ruaCima2.transform.SetParent (paiRuas);
 		}
 
 		if (ruaFundos1 != null) {
-			ruaFundos1.transform.SetParent (Aux);
+			ruaFundos1.transform.SetParent (paiRuas);
 		}
 		
 		if (ruaFundos2 != null) {
-			ruaFundos2.transform.SetParent (Aux);
+			ruaFundos2.transform.SetParent (paiRuas);
 		}
 	}
 }

@@ -24,7 +24,7 @@ public class ControleMenu : MonoBehaviour {
         }
 
         // Hides the records button while no record has been saved.
-        if (PlayerPrefsX.GetIntArray(ControleRecordes.PLAYER_PREF_PRECORDES).GetLength(0) == 0) {
+        if (PlayerPrefsX.GetIntArray(ControleRecordes.PLAYER_PREF_RECORDES).GetLength(0) == 0) {
             botaoRecordes.gameObject.SetActive(false);
         }
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class ControleRecordes : MonoBehaviour {
 
-    public static string PLAYER_PREF_PRECORDES = "recordes";
+    public static string PLAYER_PREF_RECORDES = "recordes";
 
     public GameObject recordePrefab;
     public GameObject painelRecorde;
@@ -82,20 +82,20 @@ public class ControleRecordes : MonoBehaviour {
     }
 
     public void salvar() {
-        int[] recordes = PlayerPrefsX.GetIntArray(PLAYER_PREF_PRECORDES);
+        int[] recordes = PlayerPrefsX.GetIntArray(PLAYER_PREF_RECORDES);
         List<int> recordesLista = new List<int>();
         recordesLista.InsertRange(0, recordes);
         // Every finished game is appended with no limit or duplicate check; the time is truncated
         // to whole seconds.
         recordesLista.Add((int)ControleTempo.Instance().getTempoJogado());
 
-        PlayerPrefsX.SetIntArray(PLAYER_PREF_PRECORDES, recordesLista.ToArray());
+        PlayerPrefsX.SetIntArray(PLAYER_PREF_RECORDES, recordesLista.ToArray());
 
 
     }
 
     public List<int> getRecordes() {
-        int[] recordes = PlayerPrefsX.GetIntArray(PLAYER_PREF_PRECORDES);
+        int[] recordes = PlayerPrefsX.GetIntArray(PLAYER_PREF_RECORDES);
         List<int> recordesLista = new List<int>();
         recordesLista.InsertRange(0, recordes);
         recordesLista.Sort();

@@ -47,7 +47,7 @@ public class TestesMenu
     [Fact]
     public void RecordesListamOsTemposDoMaiorParaOMenor()
     {
-        Jogo jogo = Jogo.Salvo(() => PlayerPrefsX.SetIntArray(ControleRecordes.PLAYER_PREF_PRECORDES, new[] { 60, 125, 7 }));
+        Jogo jogo = Jogo.Salvo(() => PlayerPrefsX.SetIntArray(ControleRecordes.PLAYER_PREF_RECORDES, new[] { 60, 125, 7 }));
         string saida = jogo.Fazer("click Recordes", "wait 1");
         Assert.Contains("1 - 2 minutos e 5 segundos", saida);
         Assert.Contains("2 - 1 minuto", saida);

@@ -68,7 +68,7 @@ public class TestesPartida
         string fim = jogo.Fazer("wait 5");
         Assert.Contains("Fim do Jogo!", fim);
         Assert.Contains("Muitas pessoas se mudaram", fim);
-        Assert.Equal(new[] { 130 }, PlayerPrefsX.GetIntArray(ControleRecordes.PLAYER_PREF_PRECORDES));
+        Assert.Equal(new[] { 130 }, PlayerPrefsX.GetIntArray(ControleRecordes.PLAYER_PREF_RECORDES));
         Assert.Equal(0, PlayerPrefs.GetInt(Mapa.MAPA_SEED));
         jogo.Fazer("click Continuar", "wait 0.1");
         Assert.Equal("Menu", Application.loadedLevelName);
@@ -87,7 +87,7 @@ public class TestesPartida
         Jogo jogo = Continuar(4, 0, 0, new Vector2(0, 0), new Vector2(2, 0), new Vector2(4, 0), new Vector2(6, 0));
         ControleFocos.Instance().numeroFocosAtivos = 17;
         Assert.Contains("Sua cidade ficou infestada de mosquitos!", jogo.Fazer("wait 5"));
-        Assert.Single(PlayerPrefsX.GetIntArray(ControleRecordes.PLAYER_PREF_PRECORDES));
+        Assert.Single(PlayerPrefsX.GetIntArray(ControleRecordes.PLAYER_PREF_RECORDES));
     }
 
     [Fact]

@@ -177,7 +177,7 @@ public class Ambulancia : MonoBehaviour
         {
             return;
         }
-        float destinoCorrigidoX = (destinoN.x - destinoN.y) * 5f + 0;
+        float destinoCorrigidoX = (destinoN.x - destinoN.y) * 5f;
         float destinoCorrigidoY = ((destinoN.x + destinoN.y) * 2.5f) - 1.5f;
         // Exact ties on either axis match no branch, and the previous sprite is kept.
         if (transform.position.x < destinoCorrigidoX && transform.position.y < destinoCorrigidoY)

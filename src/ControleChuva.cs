@@ -86,8 +86,7 @@ public class ControleChuva : MonoBehaviour {
 	
 	private float calculaIntervalo ()
 	{
-		var randomInterval = Random.Range (intervaloMinimo, intervaloMaximo);
-		return randomInterval;
+		return Random.Range (intervaloMinimo, intervaloMaximo);
 	}
 
 	public void pararSomChuva(){

@@ -52,8 +52,7 @@ public class ControleEnfermos : MonoBehaviour
 	private float calculaIntervalo ()
 	{
 		// With interval 10 the float range is 5 to 16, so a gap can go past 15.
-		float intervalo = Random.Range (interval - 5, interval + 6);
-		return intervalo;
+		return Random.Range (interval - 5, interval + 6);
 	}
 	
 	void despertaEnfermo ()
@@ -171,8 +170,7 @@ public class ControleEnfermos : MonoBehaviour
 			var terreno = terrenosComEnfermo [i];
 			var posicaoMatriz = terreno.posicaoMatriz;
 			
-			var z = 0;
-			pontos [i] = new Vector3 (posicaoMatriz.x, posicaoMatriz.y, z);
+			pontos [i] = new Vector3 (posicaoMatriz.x, posicaoMatriz.y, 0);
 		}
 		PlayerPrefsX.SetVector3Array (PLAYER_PREF_POSICAO_ENFERMOS, pontos);
 	}

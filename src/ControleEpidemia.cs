@@ -69,7 +69,6 @@ public class ControleEpidemia : MonoBehaviour {
 	
 	private float calculaIntervalo ()
 	{
-		var randomInterval = Random.Range (intervaloMinimo, intervaloMaximo);
-		return randomInterval;
+		return Random.Range (intervaloMinimo, intervaloMaximo);
 	}
 }

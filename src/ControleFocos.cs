@@ -199,8 +199,7 @@ public class ControleFocos : MonoBehaviour
 	}
 
 	private int getPorcentagem(){
-		var porcentagem = (int)System.Math.Round(((float)numeroFocosAtivos / ((Mapa.Instance().getQtdeTotalQuadras() * 2)) * 100));
-		return porcentagem;
+		return (int)System.Math.Round((numeroFocosAtivos / ((Mapa.Instance().getQtdeTotalQuadras() * 2)) * 100));
 	}
 	
 	private Terreno obterTerrenoNovoFoco ()
@@ -265,8 +264,7 @@ public class ControleFocos : MonoBehaviour
 			var terreno = terrenosComFoco [i];
 			var posicaoMatriz = terreno.posicaoMatriz;
 			
-			var z = 0;
-			pontos [i] = new Vector3 (posicaoMatriz.x, posicaoMatriz.y, z);
+			pontos [i] = new Vector3 (posicaoMatriz.x, posicaoMatriz.y, 0);
 		}
 		PlayerPrefsX.SetVector3Array (PLAYER_PREF_POSICAO_FOCOS, pontos);
 	}

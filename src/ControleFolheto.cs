@@ -338,7 +338,7 @@ public class ControleFolheto : MonoBehaviour {
 		posicao = new Vector2(posicao.x, posicao.y + 1.5f);
 		pontoSelecionadoMatriz = Mapa.obterPosicaoMatrizCruzamentos(posicao);
 		// Rounded to the nearest crossing so marcaCasasFolheto gets whole grid indices.
-		pontoSelecionadoMatriz = new Vector3 (Mathf.Round (pontoSelecionadoMatriz.x), Mathf.Round (pontoSelecionadoMatriz.y));
+		pontoSelecionadoMatriz = new Vector2 (Mathf.Round (pontoSelecionadoMatriz.x), Mathf.Round (pontoSelecionadoMatriz.y));
 		PlayerPrefsX.SetVector2(ControleFolheto.PLAYER_PREF_PONTO_FOLHETO, pontoSelecionadoMatriz);
 	}
 

@@ -51,9 +51,8 @@ public class ControleHospital : MonoBehaviour {
 	/// </summary>
 	public bool pedirAmbulancia(Terreno terreno){
 		foreach(GameObject h in hospitais){
-			bool retorno = h.GetComponent<Hospital>().pedirAmbulancia(terreno);
-			if(retorno == true){
-				return retorno;
+			if(h.GetComponent<Hospital>().pedirAmbulancia(terreno)){
+				return true;
 			}
 		}
 		return false;
@@ -107,7 +106,7 @@ public class ControleHospital : MonoBehaviour {
 			t.posicaoMatriz = new Vector2(x,y);
 			// The house grid is twice the crossing grid, so the nearest corner is the index
 			// halved, e.g. (7, 4) gives (3, 2).
-			t.esquinaMaisProxima = new Vector2(((int) (x/2)),((int) (y/2)));
+			t.esquinaMaisProxima = new Vector2(x / 2, y / 2);
 			t.frenteCasa = new Vector2(objeto.transform.position.x - 1.5f, objeto.transform.position.y - 0.75f);
 			if(terreno.ruaCima1 == null && terreno.ruaCima2 == null) {
 				t.RemoveRuasCima();

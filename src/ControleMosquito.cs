@@ -23,10 +23,9 @@ public class ControleMosquito : MonoBehaviour {
     }
 
     public void removeMosquito(Terreno terreno) {
-        bool contains = terrenosComMosquito.Remove(terreno);
         // The counter drops only if the plot was actually in the list, so removing twice is
         // harmless.
-        if (contains) numeroMosquitosAtivos--;
+        if (terrenosComMosquito.Remove(terreno)) numeroMosquitosAtivos--;
     }
 
     public void addMosquito(Terreno terreno) {

@@ -49,11 +49,9 @@ public class ControlePause : MonoBehaviour
 	private void verificaImagem(bool modal){
 		if (paused) {
 			if(modal){
-				string title = "Pause";
-				string question = "Jogo parado!";
 				ModalPanelDetails details = new ModalPanelDetails ();
-				details.title = title;
-				details.question= question;
+				details.title = "Pause";
+				details.question= "Jogo parado!";
 				details.iconImage = modalIcon;
 				details.button1Details = new EventButtonDetails ();
 				// The dialog's button resumes through continueGame, then the panel closes.

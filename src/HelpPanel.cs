@@ -92,7 +92,6 @@ public class HelpPanel : MonoBehaviour {
 	
 	private float calculaIntervalo () {
 		// Float Range includes both bounds, giving a wait between 30 and 120 seconds.
-		float durationTime =  Random.Range (intervaloMinimo, intervaloMaximo);
-		return durationTime;
+		return Random.Range (intervaloMinimo, intervaloMaximo);
 	}
 }

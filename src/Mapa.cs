@@ -604,8 +604,7 @@ public class Mapa : MonoBehaviour
     /// </summary>
     public RuaCruzamento obterCruzamentoPorPosition(Vector3 position)
     {
-        GameController gameController = GameController.Instance();
-        var cruzamentos = gameController.transform.GetComponentsInChildren<RuaCruzamento>();
+        var cruzamentos = GameController.Instance().transform.GetComponentsInChildren<RuaCruzamento>();
         foreach (RuaCruzamento rua in cruzamentos)
         {
             if (rua.transform.position.x == position.x)

@@ -57,7 +57,7 @@ public class TouchCamera : MonoBehaviour
                     Vector2 newTouchPosition = Input.GetTouch(0).position;
                     // Converts the pixel delta to world units: orthographicSize*2 world units span
                     // pixelHeight pixels.
-                    transform.position += transform.TransformDirection((Vector3)((oldTouchPositions[0].Value - newTouchPosition) * GetComponent<Camera>().orthographicSize / GetComponent<Camera>().pixelHeight * 2f));
+                    transform.position += transform.TransformDirection((oldTouchPositions[0].Value - newTouchPosition) * GetComponent<Camera>().orthographicSize / GetComponent<Camera>().pixelHeight * 2f);
 
                     oldTouchPositions[0] = newTouchPosition;
 
@@ -98,7 +98,7 @@ public class TouchCamera : MonoBehaviour
                     // Moves the camera onto the old pinch midpoint before scaling, and the step
                     // after moves it back by the new midpoint, so the point between the fingers
                     // stays put during the zoom.
-                    transform.position += transform.TransformDirection((Vector3)((oldTouchPositions[0].Value + oldTouchPositions[1].Value - screen) * GetComponent<Camera>().orthographicSize / screen.y));
+                    transform.position += transform.TransformDirection((oldTouchPositions[0].Value + oldTouchPositions[1].Value - screen) * GetComponent<Camera>().orthographicSize / screen.y);
 
                     //Ajusta o zoom da camera de acordo com o delta de distancia do toque
                     GetComponent<Camera>().orthographicSize *= oldTouchDistance / newTouchDistance;

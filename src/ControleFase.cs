@@ -78,7 +78,7 @@ public class ControleFase : MonoBehaviour {
 
 		int jardinsLimpos;
 		float tempoLimite;
-		if (faseAtual == 4) {
+		if (faseAtual == Mapa.QTDE_INICIAL_QUADRAS) {
 			tempoLimite = tempoFase4;
 			jardinsLimpos = jardinsLimposParaPassarFase4;
 		} else {

@@ -85,7 +85,7 @@ public class ControleFocos : MonoBehaviour
 		var tempoJogado = ControleTempo.Instance().getTempoJogado();
 		if(ControleFase.Instance().faseAtual >= 6){
 			tempoJogado = tempoJogado - ControleFase.Instance().tempoFase4;
-			if(ControleFase.Instance().faseAtual >= 8){
+			if(ControleFase.Instance().faseAtual >= Mapa.TAMANHO_MAXIMO_CIDADE){
 				tempoJogado = tempoJogado - ControleFase.Instance().tempoFase6;
 			}
 		}

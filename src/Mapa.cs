@@ -119,7 +119,7 @@ public class Mapa : MonoBehaviour
             // Both bounds use sizeX, which only works because sizeY is always set equal to it.
             for (int j = 0; j < sizeX; j++)
             {
-                if ((i < 4) && (j < 4))
+                if ((i < QTDE_INICIAL_QUADRAS) && (j < QTDE_INICIAL_QUADRAS))
                 {
                     listPredios.Add(fase_1_Predios_Tamanho_31[0]);
                     fase_1_Predios_Tamanho_31.RemoveAt(0);
@@ -138,7 +138,7 @@ public class Mapa : MonoBehaviour
                     listPredios.Add(fase_2_Predios_Tamanho_40[0]);
                     fase_2_Predios_Tamanho_40.RemoveAt(0);
                 }
-                else if ((i < 8) && (j < 8))
+                else if ((i < TAMANHO_MAXIMO_CIDADE) && (j < TAMANHO_MAXIMO_CIDADE))
                 {
                     listPredios.Add(fase_3_Predios_Tamanho_56[0]);
                     fase_3_Predios_Tamanho_56.RemoveAt(0);
@@ -173,7 +173,7 @@ public class Mapa : MonoBehaviour
         List<int> lista_possibilidade_hospital = new List<int>();
         // The hospital can only go in the first four rows of the 16-wide index space, columns 0 to
         // 3, which gives 16 candidates and so matches the 4x4 starting area.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < QTDE_INICIAL_QUADRAS; i++)
         {
             lista_possibilidade_hospital.Add(i * sizeMatrixPredios + 0);
             lista_possibilidade_hospital.Add(i * sizeMatrixPredios + 1);

@@ -116,7 +116,7 @@ public class ControleFolheto : MonoBehaviour {
     }
 
     /// <summary>
-    /// Usars the campanha folheto.
+    /// Usa a campanha com folhetos.
     /// </summary>
     public void usarCampanhaFolheto() {
 		// chama dialog
@@ -234,7 +234,7 @@ public class ControleFolheto : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Continuars o jogo pos questoes.
+    /// Continua o jogo após as questões.
     /// </summary>
     private void continuarJogoPosQuestoes() {
         ControleQuestion.Instance().ClosePanel();
@@ -253,7 +253,7 @@ public class ControleFolheto : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Continuars o jogo pos questoes com respsota errada.
+    /// Continua o jogo após as questões, com resposta errada.
     /// </summary>
     private void continuarJogoPosQuestoesErrada() {
         // The game resumes while the wrong answers stay highlighted for the 2-second delay in
@@ -294,9 +294,8 @@ public class ControleFolheto : MonoBehaviour {
     }
 
     /// <summary>
-    /// Ativars the campanha.
+    /// Ativa a campanha.
     /// </summary>
-    /// <returns>The campanha.</returns>
     public IEnumerator ativarCampanha() {
         this.campanhaEmVigor = true;
         this.marcaCasasFolheto(true);
@@ -359,9 +358,8 @@ public class ControleFolheto : MonoBehaviour {
     }
 
     /// <summary>
-    /// Ativars the cooldown.
+    /// Ativa o cooldown.
     /// </summary>
-    /// <returns>The cooldown.</returns>
     public IEnumerator ativarCooldown() {
         this.cooldown = true;
 
@@ -386,7 +384,6 @@ public class ControleFolheto : MonoBehaviour {
     /// <summary>
     /// Retorna se esta ativa ou nao.
     /// </summary>
-    /// <returns><c>true</c>, if ativa was ised, <c>false</c> otherwise.</returns>
     public bool isAtiva() {
 		return campanhaEmVigor;
 	}

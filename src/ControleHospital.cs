@@ -9,10 +9,10 @@ using UnityEngine.Events;
 /// </summary>
 public class ControleHospital : MonoBehaviour {
 	
-	public static string PLAYER_PREF_POSICAO_HOSPITAIS = "hospitais";
 	/// <summary>
 	/// Holds the shared key under which hospital positions are saved.
 	/// </summary>
+	public static string PLAYER_PREF_POSICAO_HOSPITAIS = "hospitais";
 	public static float CUSTO_POR_HOSPITAL = 30f;
 
 	public Sprite hospitalIcon;

@@ -176,7 +176,7 @@ public class ControleInseticida : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Continuars o jogo pos questoes.
+	/// Continua o jogo após as questões.
 	/// </summary>
 	private void continuarJogoPosQuestoes() {
         ControleQuestion.Instance().ClosePanel();
@@ -195,7 +195,7 @@ public class ControleInseticida : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Continuars o jogo pos questoes com respsota errada.
+	/// Continua o jogo após as questões, com resposta errada.
 	/// </summary>
 	private void continuarJogoPosQuestoesErrada() {
         ControleQuestion.Instance().pintaTodasErradas();

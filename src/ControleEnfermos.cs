@@ -143,8 +143,8 @@ public class ControleEnfermos : MonoBehaviour
 				}
 				
 				
-				GameObject jardimObject = Mapa.Instance ().mapaCasas [x, y];
-				terreno = jardimObject.GetComponent<Terreno> ();
+				GameObject terrenoObject = Mapa.Instance ().mapaCasas [x, y];
+				terreno = terrenoObject.GetComponent<Terreno> ();
 
 			}else{
 				return null;

@@ -215,8 +215,8 @@ public class ControleFocos : MonoBehaviour
 				var x = Random.Range(0, rowCount);
 				var y = Random.Range(0, colCount);
 				
-				GameObject jardimObject = Mapa.Instance().mapaCasas[x, y];
-				terreno = jardimObject.GetComponent<Terreno>();
+				GameObject terrenoObject = Mapa.Instance().mapaCasas[x, y];
+				terreno = terrenoObject.GetComponent<Terreno>();
 			
 			
 				// Gardens are matched by their name after the first "]", so copies of one garden

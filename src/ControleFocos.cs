@@ -199,7 +199,7 @@ public class ControleFocos : MonoBehaviour
 	}
 
 	private int getPorcentagem(){
-		return (int)System.Math.Round((numeroFocosAtivos / ((Mapa.Instance().getQtdeTotalQuadras() * 2)) * 100));
+		return (int)System.Math.Round(numeroFocosAtivos / (Mapa.Instance().getQtdeTotalQuadras() * 2) * 100);
 	}
 	
 	private Terreno obterTerrenoNovoFoco ()
